@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Media;
+using System.Net;
+using Newtonsoft.Json;
+using RestSharp;
+using RestSharp.Authenticators;
+using System.Timers;
+using NLog;
+using Microsoft.Win32.TaskScheduler;
+
+
+namespace AgentLib
+{
+    public partial class ObdarenApi
+    {
+        #region API job list
+
+        public static void GetTransferRequests()
+        {
+            try
+            {
+                string parameter = GetApiJsonString(Helper.ServiceLink + "/API/Transfers/" + Helper.ServiceSecretKey);
+                if (string.IsNullOrEmpty(parameter))
+                    return;
+                parameter = WebUtility.HtmlDecode(parameter);
+                var list = JsonConvert.DeserializeObject<List<dynamic>>(parameter);
+                Helper.JsonSave("GetTransfers", parameter);
+                using (DbModel db = new DbModel())
+                {
+                    var scrapsWithoutLogo = db.TransferRequests.Where(q => q.LogoId == 0).ToList();
+                    if (scrapsWithoutLogo.Any())
+                    {
+                        db.TransferRequests.RemoveRange(scrapsWithoutLogo);
+                        db.SaveChanges();
+                    }
+                    foreach (var item in list)
+                    {
+                        TransferRequest scrap = new TransferRequest()
+                        {
+                            WebId = Helper.ObjToInt(item.id.Value),
+                            Code = Helper.ObjToStr(item.code.Value),
+                            Service = Helper.ObjToStr(item.service.Value),
+                            SourceIn = Helper.ObjToStr(item.warehouse_in.Value),
+                            SourceOut = Helper.ObjToStr(item.warehouse_out.Value),
+                            Date = Convert.ToDateTime(item.created_at.Value)
+                        };
+                        foreach (var line in item.lines)
+                        {
+                            scrap.TransferRequestLines.Add(new TransferRequestLine
+                            {
+                                ProductLogicalRef = Helper.ObjToStr(line.product_id.Value),
+                                ProductCode = Helper.ObjToStr(line.product.Value),
+                                Quantity = Helper.ObjToInt(line.quantity.Value),
+                                Serial = Helper.ObjToStr(line.serial.Value),
+                                Description = Helper.ObjToStr(line.description.Value),
+                                SourceIn = Helper.ObjToStr(line.warehouse_in.Value),
+                                SourceOut = Helper.ObjToStr(line.warehouse_out.Value)
+                            });
+                        }
+                        if (!db.TransferRequests.Any(p => p.WebId == scrap.WebId))
+                        {
+                            db.TransferRequests.Add(scrap);
+                        }
+                    }
+                    db.SaveChanges();
+                }
+            }
+            catch (Exception e)
+            {
+                Helper.AddLogger.Fatal(Helper.GetErrorMessage("GetTransfers Hata:", e));
+            }
+        }
+        #endregion
+    }
+}
