@@ -70,8 +70,7 @@ namespace AgentLib
         {
             try
             {
-                Type t = Type.GetTypeFromCLSID(new Guid("72DB412A-6BF5-4920-A002-2AAC679951DF"));
-                var app = (UnityApplication)Activator.CreateInstance(t);
+                var app = new UnityApplication();
 
                 string file = string.Empty;
                 string module = string.Empty;
@@ -223,8 +222,7 @@ namespace AgentLib
         /// </summary>
         public static int GetLobjectVersiyon()
         {
-            Type t = Type.GetTypeFromCLSID(new Guid("72DB412A-6BF5-4920-A002-2AAC679951DF"));
-            var app = (UnityApplication)Activator.CreateInstance(t);
+            var app = new UnityApplication();
             var sVersion = app.Version().Split(' ');
             var iVersion = 22900;
             Int32.TryParse(sVersion[2], out iVersion);

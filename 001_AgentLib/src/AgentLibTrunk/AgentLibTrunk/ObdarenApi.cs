@@ -1,4 +1,4 @@
-using Helper;
+using static AgentLib.Helper;
 using Newtonsoft.Json;
 using RestSharp;
 using System;
@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace AgentLib
 {
-   public class ObdarenApi
+   public partial class ObdarenApi
     {
        public static string GetApiJsonString(string url)
        {

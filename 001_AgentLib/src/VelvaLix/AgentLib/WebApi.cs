@@ -1,7 +1,5 @@
-using VelvaLix.Lib;
 using Newtonsoft.Json;
 using NLog;
-using Talravo.LogoService;
 using RestSharp;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using AgentLib.Logo;
 using RestSharp;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-namespace VelvaLix.eFaturaWS {
+namespace eFaturaWS {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

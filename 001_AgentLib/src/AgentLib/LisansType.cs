@@ -1,0 +1,11 @@
+namespace AgentLib
+{
+    public enum LisansType
+    {
+        Lobject,
+        WomMobile,
+        SanalMagaza,
+        WomTech,
+        Database
+    }
+}
