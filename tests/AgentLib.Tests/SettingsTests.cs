@@ -2,6 +2,8 @@ using AgentLib;
 using Microsoft.Win32;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace AgentLib.Tests
 {
     public class SettingsTests
@@ -9,6 +11,7 @@ namespace AgentLib.Tests
         [Fact]
         public void SqlSettingsAreSavedAndReadBackWithThePasswordEncrypted()
         {
+            var saved = (Helper.RegPath, Helper.ServerName, Helper.UserName, Helper.Password, Helper.DbName);
             Helper.RegPath = @"Software\Microsoft\VelvaLixSettingsTest\";
             Helper.ServerName = "127.0.0.1,14330";
             Helper.UserName = "agent";
@@ -27,6 +30,7 @@ namespace AgentLib.Tests
                 .OpenSubKey(Helper.RegPath).GetValue("Password");
             Assert.NotEqual("Gizli.123", stored);
             Assert.Equal("Gizli.123", Helper.DecryptString(stored));
+            (Helper.RegPath, Helper.ServerName, Helper.UserName, Helper.Password, Helper.DbName) = saved;
         }
     }
 }

@@ -279,7 +279,7 @@ namespace AgentLib
                 }
                 else
                 {
-                    builder.ConnectTimeout = int.MaxValue;
+                    builder.ConnectTimeout = 0; // 0: no limit (int.MaxValue overflows under Mono)
                 }
                 return builder.ConnectionString;
             }

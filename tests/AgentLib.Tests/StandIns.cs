@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+namespace AgentLib.Tests
+{
+    /// <summary>Starts the stand-ins (stubs/StubServers) on free ports with fresh data, and points the agent's settings at them.</summary>
+    public sealed class StandIns : IDisposable
+    {
+        private readonly Process _process;
+
+        public StandIns()
+        {
+            var root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Enterprise.sln")))
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            var dll = Directory.GetFiles(Path.Combine(root, "stubs", "StubServers", "bin"), "StubServers.dll", SearchOption.AllDirectories)
+                .OrderByDescending(File.GetLastWriteTimeUtc).First();
+            WorkDir = Path.Combine(Path.GetTempPath(), "velvalix-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(WorkDir);
+            SqlPort = FreePort();
+
+            Helper.RegPath = @"Software\Microsoft\VelvaLixTests\";
+            Helper.ServerName = "127.0.0.1," + SqlPort;
+            Helper.UserName = "sa";
+            Helper.Password = "Stub.Pass1";
+            Helper.DbName = "Obdaren";
+
+            _process = Process.Start(new ProcessStartInfo("dotnet",
+                $"\"{dll}\" --sql {SqlPort} \"{Path.Combine(WorkDir, "sql.db")}\" {Helper.UserName} {Helper.Password} \"{Path.Combine(root, "stubs", "data", "logo017.sql")}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            while (!_process.StandardOutput.ReadLine().StartsWith("SQL Server stand-in"))
+            {
+            }
+            _process.StandardOutput.BaseStream.CopyToAsync(File.Create(Path.Combine(WorkDir, "stand-ins.log")));
+
+            var error = "";
+            if (!Helper.UpdateDb(ref error))
+                throw new InvalidOperationException(error);
+        }
+
+        public string WorkDir { get; }
+        public int SqlPort { get; }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            _process.Kill();
+            _process.WaitForExit();
+        }
+    }
+
+    [CollectionDefinition("StandIns")]
+    public class StandInsCollection : ICollectionFixture<StandIns>
+    {
+    }
+}
