@@ -1,9 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.ServiceModel.Configuration;
 using Xunit;
 
 namespace AgentLib.Tests
@@ -23,20 +25,31 @@ namespace AgentLib.Tests
             WorkDir = Path.Combine(Path.GetTempPath(), "velvalix-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(WorkDir);
             SqlPort = FreePort();
+            WebPort = FreePort();
+            var clients = (ClientSection)ConfigurationManager.GetSection("system.serviceModel/client");
+            var eArchivePort = clients.Endpoints[0].Address.Port;
 
             Helper.RegPath = @"Software\Microsoft\VelvaLixTests\";
             Helper.ServerName = "127.0.0.1," + SqlPort;
             Helper.UserName = "sa";
             Helper.Password = "Stub.Pass1";
             Helper.DbName = "Obdaren";
+            Helper.ServiceLink = "http://127.0.0.1:" + WebPort;
+            Helper.ServiceSecretKey = "OBDAREN-STUB-KEY";
+            LogoHelper.LogoUser = "LOGO";
+            LogoHelper.FirmNr = 17;
+            LogoHelper.PeriodNr = 1;
+            Environment.SetEnvironmentVariable("LOGO_OBJECTS_DIR", LogoObjectsDir);
+            var data = Path.Combine(root, "stubs", "data");
 
             _process = Process.Start(new ProcessStartInfo("dotnet",
-                $"\"{dll}\" --sql {SqlPort} \"{Path.Combine(WorkDir, "sql.db")}\" {Helper.UserName} {Helper.Password} \"{Path.Combine(root, "stubs", "data", "logo017.sql")}\"")
+                $"\"{dll}\" --sql {SqlPort} \"{Path.Combine(WorkDir, "sql.db")}\" {Helper.UserName} {Helper.Password} \"{Path.Combine(data, "logo017.sql")}\"" +
+                $" --web {WebPort} \"{Path.Combine(data, "obdaren.json")}\" --earchive {eArchivePort} \"{Path.Combine(data, "gib-users.txt")}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             });
-            while (!_process.StandardOutput.ReadLine().StartsWith("SQL Server stand-in"))
+            while (!_process.StandardOutput.ReadLine().StartsWith("e-Archive stand-in"))
             {
             }
             _process.StandardOutput.BaseStream.CopyToAsync(File.Create(Path.Combine(WorkDir, "stand-ins.log")));
@@ -48,6 +61,8 @@ namespace AgentLib.Tests
 
         public string WorkDir { get; }
         public int SqlPort { get; }
+        public int WebPort { get; }
+        public string LogoObjectsDir => Path.Combine(WorkDir, "LogoObjects");
 
         private static int FreePort()
         {
