@@ -49,10 +49,20 @@ namespace AgentLib.Tests
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             });
-            while (!_process.StandardOutput.ReadLine().StartsWith("e-Archive stand-in"))
+            string line;
+            while ((line = _process.StandardOutput.ReadLine()) != null && !line.StartsWith("e-Archive stand-in"))
             {
             }
+            if (line == null)
+                throw new InvalidOperationException("The stand-ins did not start (is a port in use?)");
             _process.StandardOutput.BaseStream.CopyToAsync(File.Create(Path.Combine(WorkDir, "stand-ins.log")));
+
+            Helper.ServicePort = FreePort().ToString();
+            Helper.ServiceTimer = "3600";
+            Helper.SetSqlSettings();
+            Helper.SetServiceSettings();
+            Helper.SetParameters();
+            LogoHelper.SetLogoSettings();
 
             var error = "";
             if (!Helper.UpdateDb(ref error))
@@ -72,6 +82,18 @@ namespace AgentLib.Tests
             listener.Stop();
             return port;
         }
+
+        /// <summary>Points the agent back at the stand-ins' settings (after a test that read another instance's).</summary>
+        public static void RestoreSettings()
+        {
+            Helper.RegPath = @"Software\Microsoft\VelvaLixTests\";
+            Helper.GetSqlSettings();
+            Helper.GetServiceSettings();
+            Helper.GetParameters();
+            LogoHelper.GetLogoSettings();
+        }
+
+        public static int FreePortNumber() => FreePort();
 
         public void Dispose()
         {

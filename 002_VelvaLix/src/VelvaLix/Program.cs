@@ -46,14 +46,12 @@ namespace VelvaLix
                     }
                 }
 
-                Helper.RegPath = Helper.RegPath.Replace("VelvaLix", ("VelvaLix" + Helper.VelvaLix));
             }
             else if(string.IsNullOrEmpty(Helper.VelvaLix))
             {
                 Helper.VelvaLix = "1";
                 Helper.SetServiceSettings();
                 TransferToNewVersion(Helper.VelvaLix);
-                Helper.RegPath = Helper.RegPath.Replace("VelvaLix", ("VelvaLix" + Helper.VelvaLix));
             }
             Helper.RegPath = Helper.RegPath.Replace("VelvaLix", ("VelvaLix" + Helper.VelvaLix));
 

@@ -35,6 +35,9 @@ namespace AgentLib
         {
             try
             {
+                // Görev Zamanlayıcı yalnız Windows'ta var (Mono'da TaskService'in kendisi süreci düşürür)
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                    throw new PlatformNotSupportedException("Windows Görev Zamanlayıcı bu sistemde yok.");
                 // Create a new task definition and assign properties
                 using (TaskService service = new TaskService())
                 {
