@@ -6,6 +6,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel.Configuration;
+using System.Text;
+using System.Xml.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace AgentLib.Tests
@@ -94,6 +97,18 @@ namespace AgentLib.Tests
         }
 
         public static int FreePortNumber() => FreePort();
+
+        /// <summary>The documents that the Logo Objects stand-in wrote, of one object type.</summary>
+        public XElement[] LogoObjects(string type) => Directory.Exists(LogoObjectsDir)
+            ? Directory.GetFiles(LogoObjectsDir, type + "_*.xml").Select(XElement.Load).ToArray()
+            : new XElement[0];
+
+        /// <summary>What the Obdaren web stand-in recorded.</summary>
+        public static JArray WebLog()
+        {
+            using (var client = new WebClient { Encoding = Encoding.UTF8 })
+                return JArray.Parse(client.DownloadString(Helper.ServiceLink + "/stub/log"));
+        }
 
         public void Dispose()
         {
