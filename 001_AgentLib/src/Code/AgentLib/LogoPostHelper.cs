@@ -672,7 +672,7 @@ namespace AgentLib
 
 
                         PostCustomer(payment.CustomerCode, payment.CustomerTitle, payment.CustomerName, payment.CustomerPhone, payment.CustomerTc, payment.CustomerTax,
-                            payment.CustomerTax, "", payment.CustomerAddress, payment.LogoCompanyNr, payment.CustomerCity, payment.CustomerDistinct, payment.CustomerEmail);
+                            payment.CustomerTaxOffice, "", payment.CustomerAddress, payment.LogoCompanyNr, payment.CustomerCity, payment.CustomerDistinct, payment.CustomerEmail);
                         UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doARAPVoucher);
                         UnityData.New();
 
