@@ -3,6 +3,7 @@
 // GET /stub/log with all it has recorded.
 using System.Net;
 using System.Text;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Web;
@@ -57,7 +58,7 @@ public class ObdarenWeb
         var status = 200;
         string body;
         if (request.HttpMethod == "GET" && request.Url.AbsolutePath == "/stub/log")
-            body = _log.ToJsonString(new JsonSerializerOptions { WriteIndented = true });
+            body = _log.ToJsonString(new JsonSerializerOptions { WriteIndented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
         else if (request.HttpMethod == "GET" && parts.Length >= 3 && parts[0] == "API" && Kinds.TryGetValue(parts[1], out var kind))
         {
             if (parts[2] != (string)_data["secret_key"])

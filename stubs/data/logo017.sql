@@ -9,8 +9,8 @@ CREATE TABLE LG_017_CLCARD (LOGICALREF int PRIMARY KEY, CODE nvarchar(17), DEFIN
     ACCEPTEINV smallint, PROFILEID smallint, ACCEPTEDESP smallint, PAYMENTREF int, POSTLABELCODE nvarchar(101), SENDERLABELCODE nvarchar(101));
 
 INSERT INTO LG_017_UNITSETL VALUES (1, 'ADET', 'Adet', 1, 1, 1), (2, 'KOLI', 'Koli', 0, 12, 1), (3, 'SAAT', 'Saat', 1, 1, 1);
-INSERT INTO LG_017_ITEMS VALUES (101, 'M-001', 'Vida'), (102, 'M-002', 'Somun'), (103, 'M-003', 'Conta (birim seti yok)');
-INSERT INTO LG_017_ITMUNITA VALUES (1, 101, 1, 1, 1), (2, 101, 2, 12, 1), (3, 102, 1, 1, 1);
+INSERT INTO LG_017_ITEMS VALUES (101, 'M-001', 'Vida'), (102, 'M-002', 'Somun'), (103, 'M-003', 'Conta (birim seti yok)'), (104, 'M-004', 'Pul'), (105, 'M-005', 'Rondela');
+INSERT INTO LG_017_ITMUNITA VALUES (1, 101, 1, 1, 1), (2, 101, 2, 12, 1), (3, 102, 1, 1, 1), (4, 104, 1, 1, 1), (5, 105, 1, 1, 1);
 INSERT INTO LG_017_SRVCARD VALUES (201, 'H-001', 'Montaj Hizmeti');
 INSERT INTO LG_017_SRVUNITA VALUES (1, 201, 3);
 INSERT INTO LG_017_PAYPLANS VALUES (1, '30GUN', '30 Gün Vadeli'), (2, 'PESIN', 'Peşin');

@@ -1,0 +1,82 @@
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace AgentLib.Tests
+{
+    [Collection("StandIns")]
+    public class QueryServiceTests
+    {
+        private static string Post(string form)
+        {
+            using (var client = new WebClient { Encoding = Encoding.UTF8 })
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
+                return client.UploadString($"http://127.0.0.1:{Helper.ServicePort}/", form);
+            }
+        }
+
+        [Fact]
+        public void AQueryIsAnsweredWithItsRowsUntilTheServiceStops()
+        {
+            Agent.StartService();
+            try
+            {
+                var rows = JArray.Parse(Post("query=SELECT CODE, DEFINITION_ FROM LG_017_CLCARD WHERE CODE <> '120.003'&api=obdaren"));
+                Assert.Equal(new[] { "120.001", "120.002" }, rows.Select(r => (string)r["CODE"]));
+                Assert.Equal("Yılmaz Ticaret", (string)rows[1]["DEFINITION_"]);
+            }
+            finally
+            {
+                Agent.StopService();
+            }
+            Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", int.Parse(Helper.ServicePort)));
+        }
+
+        [Fact]
+        public void WithTypeEndpointAndLimitTheRowsArePushedPageByPage()
+        {
+            Agent.StartService();
+            try
+            {
+                Assert.Equal("İstek Alındı!", Post("query=SELECT CODE, NAME FROM LG_017_ITEMS&api=obdaren&type=items&limit=2&interval=10&app=crm" +
+                    "&endpoint=" + WebUtility.UrlEncode(Helper.ServiceLink + "/push")));
+
+                JObject[] pages = null;
+                for (var watch = Stopwatch.StartNew(); watch.ElapsedMilliseconds < 15000 && (pages == null || pages.Length < 3); Thread.Sleep(100))
+                    pages = StandIns.WebLog().Where(c => (string)c["path"] == "/push").Select(c => JObject.Parse((string)c["form"]["data"])).ToArray();
+
+                Assert.Equal(new[] { "0", "1", "2" }, pages.Select(p => (string)p["page"]));
+                Assert.All(pages, p => Assert.Equal(("items", "crm"), ((string)p["type"], (string)p["app"])));
+                Assert.Equal(new[] { "M-001", "M-002", "M-003", "M-004", "M-005" }, pages.SelectMany(p => p["data"]).Select(r => (string)r["CODE"]));
+            }
+            finally
+            {
+                Agent.StopService();
+            }
+        }
+
+        [Fact]
+        public void ErrorsAreAnsweredAsErrorMessages()
+        {
+            Agent.StartService();
+            try
+            {
+                Assert.Contains("no such table: LG_017_NOPE", (string)JObject.Parse(Post("query=SELECT * FROM LG_017_NOPE&api=obdaren"))["ErrorMessage"]);
+                Assert.Equal("Invalid query", (string)JObject.Parse(Post("api=obdaren"))["ErrorMessage"]);
+                Assert.Equal("Invalid api", (string)JObject.Parse(Post("query=SELECT 1"))["ErrorMessage"]);
+                using (var client = new WebClient())
+                    Assert.Equal("Invalid method.", client.DownloadString($"http://127.0.0.1:{Helper.ServicePort}/"));
+            }
+            finally
+            {
+                Agent.StopService();
+            }
+        }
+    }
+}
