@@ -20,5 +20,27 @@ namespace AgentLib.Tests
             Assert.Null(LogoHelper.GetUnitCode(17, "M-003", 1, ""));
             Assert.Null(LogoHelper.GetUnitCode(17, "YOK-999", 1, ""));
         }
+
+        [Fact]
+        public void ConnectLogsInToTheFirmAndAModuleLicenceIsRefused()
+        {
+            try
+            {
+                var error = "";
+                LogoHelper.LisansType = LisansType.WomTech;
+                Assert.False(LogoHelper.Connect(ref error));
+                Assert.Contains("Licence not found", error);
+
+                error = "";
+                LogoHelper.LisansType = LisansType.Lobject;
+                Assert.True(LogoHelper.Connect(ref error), error);
+                Assert.Equal(17, LogoHelper.UnityApp.CurrentFirm);
+                Assert.True(LogoHelper.GetLobjectVersiyon() >= 26000);
+            }
+            finally
+            {
+                LogoHelper.LisansType = LisansType.Lobject;
+            }
+        }
     }
 }
