@@ -282,7 +282,7 @@ namespace AgentLib
                 }
                 else
                 {
-                    builder.ConnectTimeout = 0; // 0: no limit (int.MaxValue overflows under Mono)
+                    builder.ConnectTimeout = 0; // 0: süre sınırı yok (int.MaxValue Mono'da taşıyor)
                 }
                 return builder.ConnectionString;
             }
