@@ -13,7 +13,7 @@ public static class SqlTranslator
         RegexOptions.Singleline | RegexOptions.Compiled);
 
     private static readonly HashSet<string> StatementStarts = new(StringComparer.OrdinalIgnoreCase)
-        { "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "DROP", "DECLARE", "IF", "BEGIN", "COMMIT", "ROLLBACK" };
+        { "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "DROP", "DECLARE", "IF" };
 
     private static readonly HashSet<string> JoinsSelect = new(StringComparer.OrdinalIgnoreCase)
         { "UNION", "ALL", "EXCEPT", "INTERSECT", "(", "ON", "EXISTS", "AS" };
@@ -111,9 +111,6 @@ public static class SqlTranslator
         if (head.StartsWith("IF ") || head.StartsWith("SET ") || head.StartsWith("DECLARE ") || head == "CREATE SCHEMA" || head == "CREATE INDEX"
             || head == "ALTER TABLE" && words.Any(w => w.Equals("FOREIGN", StringComparison.OrdinalIgnoreCase)))
             return null;
-        if (head.StartsWith("BEGIN TRAN")) return "BEGIN TRANSACTION";
-        if (head.StartsWith("COMMIT")) return "COMMIT";
-        if (head.StartsWith("ROLLBACK")) return "ROLLBACK";
         if (Regex.IsMatch(statement, @"\bFROM\s+sys\.databases\b", RegexOptions.IgnoreCase))
             return "SELECT 1"; // one SQLite file serves every database name
 

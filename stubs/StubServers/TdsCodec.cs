@@ -140,40 +140,14 @@ internal class TdsReader
                 var days = (int)Unsigned(3);
                 return new DateTime(1, 1, 1).AddDays(days).AddTicks((long)(time * Math.Pow(10, 7 - scale)));
             }
-            case 0x28: // DATEN
-                return Byte() == 0 ? null : new DateTime(1, 1, 1).AddDays(Unsigned(3));
-            case 0x6A: // DECIMALN
-            case 0x6C: // NUMERICN
-            {
-                Byte();
-                Byte();
-                var scale = Byte();
-                var length = Byte();
-                if (length == 0)
-                    return null;
-                var positive = Byte() == 1;
-                var magnitude = new System.Numerics.BigInteger(Take(length - 1), isUnsigned: true);
-                var value = (double)magnitude / Math.Pow(10, scale);
-                return positive ? value : -value;
-            }
             case 0xE7: // NVARCHAR
-            case 0xEF: // NCHAR
             {
                 var maxLength = UShort();
                 Take(5);
                 var bytes = VarBytes(maxLength);
                 return bytes == null ? null : Encoding.Unicode.GetString(bytes);
             }
-            case 0xA7: // VARCHAR
-            case 0xAF: // CHAR
-            {
-                var maxLength = UShort();
-                Take(5);
-                var bytes = VarBytes(maxLength);
-                return bytes == null ? null : Encoding.Latin1.GetString(bytes);
-            }
             case 0xA5: // VARBINARY
-            case 0xAD: // BINARY
                 return VarBytes(UShort());
             default:
                 throw new NotSupportedException($"TDS parameter type 0x{type:X2}");

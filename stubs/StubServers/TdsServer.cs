@@ -327,20 +327,10 @@ internal class TdsSession
             {
                 var more = rpc || i < statements.Count - 1 ? DoneMore : (ushort)0;
                 var translated = SqlTranslator.Translate(statements[i]);
-                switch (translated)
+                if (translated == null)
                 {
-                    case null:
-                        w.Done(doneToken, more, 0);
-                        continue;
-                    case "BEGIN TRANSACTION":
-                        Begin(w);
-                        w.Done(doneToken, more, 0);
-                        continue;
-                    case "COMMIT":
-                    case "ROLLBACK":
-                        Finish(w, translated == "COMMIT");
-                        w.Done(doneToken, more, 0);
-                        continue;
+                    w.Done(doneToken, more, 0);
+                    continue;
                 }
                 using var cmd = _db.CreateCommand();
                 cmd.Transaction = _transaction;

@@ -68,7 +68,7 @@ namespace AgentLib.Tests
         [Fact]
         public void ServiceStartedWithInstanceTwoAnswersOnItsPortUntilStopped()
         {
-            var port = StandIns.FreePortNumber();
+            var port = StandIns.FreePort();
             var service = new VelvaLixService.VelvaLixService();
             try
             {

@@ -77,7 +77,7 @@ namespace AgentLib.Tests
         public int WebPort { get; }
         public string LogoObjectsDir => Path.Combine(WorkDir, "LogoObjects");
 
-        private static int FreePort()
+        public static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -95,8 +95,6 @@ namespace AgentLib.Tests
             Helper.GetParameters();
             LogoHelper.GetLogoSettings();
         }
-
-        public static int FreePortNumber() => FreePort();
 
         /// <summary>The documents that the Logo Objects stand-in wrote, of one object type.</summary>
         public XElement[] LogoObjects(string type) => Directory.Exists(LogoObjectsDir)
