@@ -352,7 +352,7 @@ internal class TdsSession
         catch (SqliteException e)
         {
             Console.WriteLine("ERR> " + e.Message);
-            w.Error(50000, 1, 16, e.Message).Done(rpc ? DoneProc : Done, DoneError, 0);
+            w.Error(50000, 1, 16, e.Message.Replace('"', '\'')).Done(rpc ? DoneProc : Done, DoneError, 0);
         }
         return w;
     }
