@@ -30,6 +30,8 @@ namespace AgentLib.Tests
                 var rows = JArray.Parse(Post("query=SELECT CODE, DEFINITION_ FROM LG_017_CLCARD WHERE CODE <> '120.003'&api=obdaren"));
                 Assert.Equal(new[] { "120.001", "120.002" }, rows.Select(r => (string)r["CODE"]));
                 Assert.Equal("Yılmaz Ticaret", (string)rows[1]["DEFINITION_"]);
+                var numbers = JArray.Parse(Post("query=SELECT -2.5 AS A, 1.5E-7 AS B, CAST(-3.25 AS decimal(10,2)) AS C&api=obdaren"))[0];
+                Assert.Equal((-2.5, 1.5E-7, -3.25m), ((double)numbers["A"], (double)numbers["B"], (decimal)numbers["C"]));
             }
             finally
             {
@@ -68,6 +70,7 @@ namespace AgentLib.Tests
             try
             {
                 Assert.Contains("no such table: LG_017_NOPE", (string)JObject.Parse(Post("query=SELECT * FROM LG_017_NOPE&api=obdaren"))["ErrorMessage"]);
+                Assert.Contains("unrecognized token: \\", (string)JObject.Parse(Post("query=SELECT CODE FROM LG_017_ITEMS WHERE CODE = \\&api=obdaren"))["ErrorMessage"]);
                 Assert.Equal("Invalid query", (string)JObject.Parse(Post("api=obdaren"))["ErrorMessage"]);
                 Assert.Equal("Invalid api", (string)JObject.Parse(Post("query=SELECT 1"))["ErrorMessage"]);
                 using (var client = new WebClient())

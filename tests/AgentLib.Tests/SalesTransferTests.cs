@@ -85,6 +85,7 @@ namespace AgentLib.Tests
                 (string)company.Element("EARCHIVEDETR_ISCOMP"), (string)company.Element("EARCHIVEDETR_TAXNR")));
             Assert.Equal(new[] { "0", "2", "4", "2" }, Lines(company, "TYPE"));
             Assert.Equal(new[] { null, "5", null, "15" }, Lines(company, "TOTAL"));
+            Assert.Null(Posted("doSalesInvoice", "DOC_NUMBER", "SRV-2003"));
 
             var person = Posted("doSalesInvoice", "DOC_NUMBER", "SRV-2002");
             Assert.Equal(("0", "98765432109", "MEHMET ALI", "DEMIR"), ((string)person.Element("EARCHIVEDETR_ISCOMP"),
@@ -106,6 +107,7 @@ namespace AgentLib.Tests
             Assert.Equal(("YURTICI", "1", "1"), ((string)waybill.Element("SHIPPING_AGENT"), (string)waybill.Element("EDESPATCH"), (string)waybill.Element("EINVOICE")));
             Assert.Equal(new[] { "M-001", "", "M-002", "" }, Lines(waybill, "MASTER_CODE"));
             Assert.Equal("0", (string)Posted("doSalesDispatch", "DOC_NUMBER", "SRV-3002").Element("EDESPATCH"));
+            Assert.Equal("11111111111", (string)Posted("doSalesDispatch", "DOC_NUMBER", "SRV-3003").Element("EARCHIVEDETR_TCKNO"));
 
             var logoId = (int)waybill.Element("INTERNAL_REFERENCE");
             using (var db = new DbModel())

@@ -157,8 +157,8 @@ namespace AgentLib
 
                     //Servisi Ayağa Kaldırma
                     var p2 = new Process();
-                    p2.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "\\VelvaLix.exe " + Helper.VelvaLix + " restart";
-                    p2.StartInfo.Arguments = " -- ";
+                    p2.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "\\VelvaLix.exe";
+                    p2.StartInfo.Arguments = Helper.VelvaLix + " restart";
                     p2.StartInfo.CreateNoWindow = true;
                     p2.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     p2.StartInfo.UseShellExecute = true;
@@ -202,8 +202,8 @@ namespace AgentLib
 
                     //Servisi Ayağa Kaldırma
                     var p2 = new Process();
-                    p2.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "\\VelvaLix.exe " + Helper.VelvaLix + " restart";
-                    p2.StartInfo.Arguments = " -- ";
+                    p2.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "\\VelvaLix.exe";
+                    p2.StartInfo.Arguments = Helper.VelvaLix + " restart";
                     p2.StartInfo.CreateNoWindow = true;
                     p2.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     p2.StartInfo.UseShellExecute = true;

@@ -146,6 +146,8 @@ namespace AgentLib
                         catch (Exception ex)
                         {
                             Helper.AddLogger.Fatal(string.Format("{0} ID li Fatura kaydedilemedi.-{1}", item.id, ex.Message));
+                            foreach (var entry in db.ChangeTracker.Entries().Where(p => p.State == System.Data.Entity.EntityState.Added).ToList())
+                                entry.State = System.Data.Entity.EntityState.Detached;
 
                         }
                     }

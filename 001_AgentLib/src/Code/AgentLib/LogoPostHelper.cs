@@ -494,7 +494,7 @@ namespace AgentLib
                         else
                         {
                             UnityData.DataFields.FieldByName("EARCHIVEDETR_ISCOMP").Value = 0;
-                            UnityData.DataFields.FieldByName("EARCHIVEDETR_TCKNO").Value = inv.CustomerTc.Length == 11 ? inv.CustomerTc : "11111111111";
+                            UnityData.DataFields.FieldByName("EARCHIVEDETR_TCKNO").Value = inv.CustomerTc?.Length == 11 ? inv.CustomerTc : "11111111111";
 
                         }
 
@@ -1188,7 +1188,7 @@ namespace AgentLib
                         else
                         {
                             UnityData.DataFields.FieldByName("EARCHIVEDETR_ISCOMP").Value = 0;
-                            UnityData.DataFields.FieldByName("EARCHIVEDETR_TCKNO").Value = (irsaliye.CustomerTc.Length == 11 ? irsaliye.CustomerTc : "11111111111");
+                            UnityData.DataFields.FieldByName("EARCHIVEDETR_TCKNO").Value = (irsaliye.CustomerTc?.Length == 11 ? irsaliye.CustomerTc : "11111111111");
                         }
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_ADDR1").Value = Helper.IsNullOrEmpty(irsaliye.CustomerAddress);
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_CITY").Value = Helper.IsNullOrEmpty(irsaliye.CustomerCity);
@@ -1203,7 +1203,7 @@ namespace AgentLib
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_INTPAYMENTAGENT").Value = irsaliye.Paymentor;
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_INTPAYMENTTYPE").Value = irsaliye.PaymentType;
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_INSTEADOFDESP").Value = 1;
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_TCKNO").Value = irsaliye.CustomerTc.Length == 0 ? irsaliye.CustomerTax : irsaliye.CustomerTc;
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_TCKNO").Value = irsaliye.CustomerTc?.Length == 11 ? irsaliye.CustomerTc : string.IsNullOrEmpty(irsaliye.CustomerTax) ? "11111111111" : irsaliye.CustomerTax;
 
                         string[] ad = LogoHelper.ParsNameAndSurName(irsaliye.CustomerName);
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_NAME").Value = string.IsNullOrEmpty(ad[0]) ? "." : ad[0].ToUpper();

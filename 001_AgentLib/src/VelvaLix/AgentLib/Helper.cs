@@ -343,8 +343,7 @@ namespace AgentLib
 
         public static string GetErrorJson(string errorMessage)
         {
-            string text = "{ \"ErrorMessage\": \"" + ReplaceErrorMessage(errorMessage) + "\"}";
-            JObject result = JObject.Parse(text);
+            JObject result = new JObject { { "ErrorMessage", ReplaceErrorMessage(errorMessage) } };
 
             return result.ToString();
         }
@@ -549,7 +548,7 @@ namespace AgentLib
 
             if (value != null)
             {
-                if (!double.TryParse(value.ToString().Replace(",", "."), System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out rtn))
+                if (!double.TryParse(value.ToString().Replace(",", "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out rtn))
                     rtn = 0f;
             }
             else
@@ -566,7 +565,7 @@ namespace AgentLib
 
             if (value != null)
             {
-                if (!decimal.TryParse(value.ToString().Replace(",", "."), System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out rtn))
+                if (!decimal.TryParse(value.ToString().Replace(",", "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out rtn))
                     rtn = 0m;
             }
             else
