@@ -5,6 +5,8 @@ namespace VelvaLixService
 {
     public class VelvaLixService : ServiceBase
     {
+        private string _serviceName;
+
         public VelvaLixService()
         {
             ServiceName = "VelvaLixService";
@@ -17,20 +19,20 @@ namespace VelvaLixService
         {
             Helper.VelvaLix = args.Length > 0 && args[0].TrimStart('/').Length > 0 ? args[0].TrimStart('/') : "1";
             Helper.RegPath = Helper.RegPath.Replace("VelvaLix", "VelvaLix" + Helper.VelvaLix);
-            ServiceName = "VelvaLixService" + Helper.VelvaLix;
+            _serviceName = "VelvaLixService" + Helper.VelvaLix;
 
             Helper.GetSqlSettings();
             LogoHelper.GetLogoSettings();
             Helper.GetServiceSettings();
             Helper.GetParameters();
-            Helper.AddLogger.Info(ServiceName + " başlatılıyor.");
+            Helper.AddLogger.Info(_serviceName + " başlatılıyor.");
             Agent.StartService();
         }
 
         protected override void OnStop()
         {
             Agent.StopService();
-            Helper.AddLogger.Info(ServiceName + " durduruldu.");
+            Helper.AddLogger.Info(_serviceName + " durduruldu.");
         }
     }
 }
