@@ -204,7 +204,7 @@ public static class SqlTranslator
         {
             sql = Regex.Replace(sql, @"\(max\)", "", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"(""[^""]+""\s+)""(\w+)""", "$1$2");
-            // datetime holds 1753-01-01 on: like SQL Server, an earlier date is refused
+            // datetime starts at 1753-01-01: like SQL Server, an earlier date is refused
             sql = Regex.Replace(sql, @"(""(\w+)""\s+datetime)\b", "$1 CHECK (\"$2\" >= '1753-01-01')", RegexOptions.IgnoreCase);
             var identity = Regex.Match(sql, @"""(\w+)""\s+\w+\s+NOT NULL\s+IDENTITY(\s*\(\s*\d+\s*,\s*\d+\s*\))?", RegexOptions.IgnoreCase);
             if (identity.Success)
