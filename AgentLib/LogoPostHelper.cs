@@ -23,7 +23,7 @@ namespace AgentLib
                      * ***********************************/
 
 
-                int IsEInvoceUser = 0;
+                int isEInvoiceUser = 0;
                 string postEtiket = string.Empty;
                 string senderEtiket = string.Empty;
 
@@ -52,19 +52,19 @@ namespace AgentLib
 
                 if (!string.IsNullOrEmpty(postEtiket) && !string.IsNullOrEmpty(senderEtiket))
                 {
-                    IsEInvoceUser = 1;
+                    isEInvoiceUser = 1;
                 }
                 int hasCount = 0;
                 if (LogoHelper.CheckCustomer(code, firmNr, ref hasCount))
                 {
 
-                    if (hasCount == 0 && IsEInvoceUser == 1)
+                    if (hasCount == 0 && isEInvoiceUser == 1)
                     {
                         using (var ctx = new AgentLib.DbModel())
                         {
                             {
-                                string querry = "update LG_" + firmNr.ToString().PadLeft(3, '0') + "_CLCARD set  ACCEPTEINV= 1,POSTLABELCODE = {0},SENDERLABELCODE = {1} WHERE CODE = {2}";
-                                var b = ctx.Database.ExecuteSqlCommand(querry, postEtiket, senderEtiket, code);
+                                string query = "update LG_" + firmNr.ToString().PadLeft(3, '0') + "_CLCARD set  ACCEPTEINV= 1,POSTLABELCODE = {0},SENDERLABELCODE = {1} WHERE CODE = {2}";
+                                ctx.Database.ExecuteSqlCommand(query, postEtiket, senderEtiket, code);
                             }
 
 
@@ -101,7 +101,7 @@ namespace AgentLib
                     UnityData.DataFields.FieldByName("FINBRWS").Value = 1;
                     UnityData.DataFields.FieldByName("INSTEAD_OF_DISPATCH").Value = 1;
 
-                    if (IsEInvoceUser == 1)
+                    if (isEInvoiceUser == 1)
                     {
                         UnityData.DataFields.FieldByName("PROFILE_ID").Value = 1;
                         UnityData.DataFields.FieldByName("POST_LABEL").Value = postEtiket;
@@ -166,25 +166,22 @@ namespace AgentLib
                     try
                     {
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication) LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (((IUnityApplication) LogoHelper._UnityApp).CurrentFirm != order.LogoCompanyNr)
+                        if (LogoHelper._UnityApp.CurrentFirm != order.LogoCompanyNr)
                         {
-                            ((IUnityApplication) LogoHelper._UnityApp).CompanyLogout();
+                            LogoHelper._UnityApp.CompanyLogout();
 
-                            if (!((IUnityApplication) LogoHelper._UnityApp).CompanyLogin(order.LogoCompanyNr,
+                            if (!LogoHelper._UnityApp.CompanyLogin(order.LogoCompanyNr,
                                 order.LogoPeriodNr))
                                 throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ",
-                                    (object) ((IUnityApplication) LogoHelper._UnityApp).GetLastErrorString(),
-                                    (object) ((IUnityApplication) LogoHelper._UnityApp).GetLastError()));
+                                    LogoHelper._UnityApp.GetLastErrorString(),
+                                    LogoHelper._UnityApp.GetLastError()));
                         }
 
-                        string docDate = order.Date.Date.Day.ToString().PadLeft(2, '0') + '.' +
-                                         order.Date.Date.Month.ToString().PadLeft(2, '0') + '.' +
-                                         order.Date.Date.Year.ToString();
                         string time = (order.Date.Second * 256 + order.Date.Minute * 65536 + order.Date.Hour * 16777216)
                             .ToString();
 
@@ -366,21 +363,17 @@ namespace AgentLib
 
                             throw new Exception("Post Sipariş " + errorMsg);
                         }
-
-                        int InternalReference = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
-                        string LogoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                        order.LogoId = InternalReference;
+                        string logoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
+                        order.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                         ctx.Entry(order).State = System.Data.Entity.EntityState.Modified;
                         ctx.SaveChanges();
                         Helper.AddLogger.Debug($"Context.SaveChanges()");
-                        string new_state =
-                            ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeOrderStatusV2/{1}/{2}?message={3}",
-                                Helper.ServiceLink, order.WebId, order.LogoId, LogoNumber));
+                        ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeOrderStatusV2/{1}/{2}?message={3}",
+                                Helper.ServiceLink, order.WebId, order.LogoId, logoNumber));
                     }
                     catch (Exception ex)
                     {
-                        string new_state =
-                            ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeOrderStatusV2/{1}/{2}?message={3}",
+                        ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeOrderStatusV2/{1}/{2}?message={3}",
                                 Helper.ServiceLink, order.WebId, 0, ex.Message));
                         Helper.AddLogger.Fatal("PostOrder(" + err + ") :" + ex.Message + "---" + ex.StackTrace);
                     }
@@ -408,16 +401,16 @@ namespace AgentLib
                         string err = string.Empty;
 
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (((IUnityApplication)LogoHelper._UnityApp).CurrentFirm != inv.LogoCompanyNr)
+                        if (LogoHelper._UnityApp.CurrentFirm != inv.LogoCompanyNr)
                         {
-                            ((IUnityApplication)LogoHelper._UnityApp).CompanyLogout();
+                            LogoHelper._UnityApp.CompanyLogout();
 
-                            if (!((IUnityApplication)LogoHelper._UnityApp).CompanyLogin(inv.LogoCompanyNr, inv.LogoPeriodNr))
+                            if (!LogoHelper._UnityApp.CompanyLogin(inv.LogoCompanyNr, inv.LogoPeriodNr))
                                 throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
 
                         }
@@ -437,12 +430,9 @@ namespace AgentLib
                         // Genel Alanlar
                             UnityData.DataFields.FieldByName("NUMBER").Value = "~";
 
-                        string docNumber = string.Empty;
-                         docNumber = inv.ServiceNumber;
-
                         UnityData.DataFields.FieldByName("TYPE").Value = "8";
                         UnityData.DataFields.FieldByName("DOC_DATE").Value = docdate;
-                        UnityData.DataFields.FieldByName("DOC_NUMBER").Value = docNumber ?? "";
+                        UnityData.DataFields.FieldByName("DOC_NUMBER").Value = inv.ServiceNumber ?? "";
                         UnityData.DataFields.FieldByName("DATE").Value = docdate;
                         UnityData.DataFields.FieldByName("TIME").Value = time;
                         Helper.AddLogger.Debug("Invoice 1 ");
@@ -613,19 +603,17 @@ namespace AgentLib
                                 UnityData.ExportToXML("SALES_INVOICES",AppDomain.CurrentDomain.BaseDirectory + @"\logs\" + "efatura_" + inv.WebId + ".xml");
                             throw new Exception(errorMsg);
                         }
-
-                        int InternalReference = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
-                        string LogoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                        inv.LogoId = InternalReference;
+                        string logoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
+                        inv.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                         ctx.Entry(inv).State = System.Data.Entity.EntityState.Modified;
                         ctx.SaveChanges();
                         Helper.AddLogger.Debug($"Context.SaveChanges()");
 
-                        string new_state = ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeInvoiceStatusV2/{1}/{2}?message={3}", Helper.ServiceLink, inv.WebId, inv.LogoId, LogoNumber));
+                        ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeInvoiceStatusV2/{1}/{2}?message={3}", Helper.ServiceLink, inv.WebId, inv.LogoId, logoNumber));
                     }
                     catch (Exception ex)
                     {
-                        string new_state = ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeInvoiceStatusV2/{1}/{2}?message={3}", Helper.ServiceLink, inv.WebId, 0, ex.Message));
+                        ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeInvoiceStatusV2/{1}/{2}?message={3}", Helper.ServiceLink, inv.WebId, 0, ex.Message));
 
                         Helper.AddLogger.Fatal(ex);
                     }
@@ -645,23 +633,19 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (((IUnityApplication)LogoHelper._UnityApp).CurrentFirm != payment.LogoCompanyNr)
+                        if (LogoHelper._UnityApp.CurrentFirm != payment.LogoCompanyNr)
                         {
-                            ((IUnityApplication)LogoHelper._UnityApp).CompanyLogout();
+                            LogoHelper._UnityApp.CompanyLogout();
 
-                            if (!((IUnityApplication)LogoHelper._UnityApp).CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
+                            if (!LogoHelper._UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
                                 throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
 
                         }
-                        string docdate =
-                            payment.Date.Date.Day.ToString().PadLeft(2, '0') + '.' +
-                            payment.Date.Date.Month.ToString().PadLeft(2, '0') + '.' +
-                            payment.Date.Date.Year.ToString();
 
                         string time =
                         (
@@ -683,7 +667,7 @@ namespace AgentLib
                         UnityData.DataFields.FieldByName("CURRSEL_TOTALS").Value = 1;
                         UnityData.DataFields.FieldByName("DIVISION").Value = payment.Division;
 
-                        Lines slsLines = (Lines)UnityData.DataFields.FieldByName("TRANSACTIONS").Lines;
+                        Lines slsLines = UnityData.DataFields.FieldByName("TRANSACTIONS").Lines;
                         slsLines.AppendLine();
                         /***********************/
                         slsLines[slsLines.Count - 1].FieldByName("ARP_CODE").Value = payment.PaymentCode;
@@ -709,12 +693,11 @@ namespace AgentLib
 
                         if (UnityData.Post())
                         {
-                            int newlogo = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);//internal_reference
                             var number = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                            payment.LogoId = newlogo;
+                            payment.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                             ctx.Entry(payment).State = System.Data.Entity.EntityState.Modified;
                             ctx.SaveChanges();
-                            string stteUpdate = ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangePaymentStatus/{1}/{2}/{3}", Helper.ServiceLink, payment.WebId, payment.LogoId, number));
+                            ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangePaymentStatus/{1}/{2}/{3}", Helper.ServiceLink, payment.WebId, payment.LogoId, number));
                         }
                         else
                         {
@@ -760,15 +743,15 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
-                        if (((IUnityApplication)LogoHelper._UnityApp).CurrentFirm != payment.LogoCompanyNr)
+                        if (LogoHelper._UnityApp.CurrentFirm != payment.LogoCompanyNr)
                         {
-                            ((IUnityApplication)LogoHelper._UnityApp).CompanyLogout();
+                            LogoHelper._UnityApp.CompanyLogout();
 
-                            if (!((IUnityApplication)LogoHelper._UnityApp).CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
+                            if (!LogoHelper._UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
                                 throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
 
                         }
@@ -797,7 +780,7 @@ namespace AgentLib
                         UnityData.DataFields.FieldByName("TC_AMOUNT").Value = payment.PaymentAmount;
 
 
-                        Lines slsLines = (Lines)UnityData.DataFields.FieldByName("ATTACHMENT_ARP").Lines;
+                        Lines slsLines = UnityData.DataFields.FieldByName("ATTACHMENT_ARP").Lines;
                         slsLines.AppendLine();
                         /***********************/
                         slsLines[slsLines.Count - 1].FieldByName("ARP_CODE").Value = payment.CustomerCode;
@@ -805,7 +788,7 @@ namespace AgentLib
                         slsLines[slsLines.Count - 1].FieldByName("DESCRIPTION").Value = payment.CustomerTitle;//cari_ad
                         slsLines[slsLines.Count - 1].FieldByName("CREDIT").Value = payment.PaymentAmount;
 
-                        Lines rlsLines = (Lines)slsLines[slsLines.Count - 1].FieldByName("PAYMENT_LIST").Lines;
+                        Lines rlsLines = slsLines[slsLines.Count - 1].FieldByName("PAYMENT_LIST").Lines;
                         rlsLines.AppendLine();
                         rlsLines[rlsLines.Count - 1].FieldByName("DATE").Value = payment.Date;
                         rlsLines[rlsLines.Count - 1].FieldByName("MODULENR").Value = 10;
@@ -827,12 +810,11 @@ namespace AgentLib
                         UnityData.DataFields.FieldByName("DOC_DATE").Value = docdate;
                         if (UnityData.Post())
                         {
-                            int newlogo = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);//internal_reference
                             var number = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                            payment.LogoId = newlogo;
+                            payment.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                             ctx.Entry(payment).State = System.Data.Entity.EntityState.Modified;
                             ctx.SaveChanges();
-                            string stteUpdate = ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangePaymentStatus/{1}/{2}/{3}", Helper.ServiceLink, payment.WebId, payment.LogoId, number));
+                            ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangePaymentStatus/{1}/{2}/{3}", Helper.ServiceLink, payment.WebId, payment.LogoId, number));
                         }
                         else
                         {
@@ -876,22 +858,18 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
-                        if (((IUnityApplication)LogoHelper._UnityApp).CurrentFirm != payment.LogoCompanyNr)
+                        if (LogoHelper._UnityApp.CurrentFirm != payment.LogoCompanyNr)
                         {
-                            ((IUnityApplication)LogoHelper._UnityApp).CompanyLogout();
+                            LogoHelper._UnityApp.CompanyLogout();
 
-                            if (!((IUnityApplication)LogoHelper._UnityApp).CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
+                            if (!LogoHelper._UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
                                 throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
 
                         }
-                        string docdate =
-                            payment.Date.Date.Day.ToString().PadLeft(2, '0') + '.' +
-                            payment.Date.Date.Month.ToString().PadLeft(2, '0') + '.' +
-                            payment.Date.Date.Year.ToString();
 
                         PostCustomer(payment.CustomerCode, payment.CustomerTitle, payment.CustomerName, payment.CustomerPhone, payment.CustomerTc, payment.CustomerTax,
                             payment.CustomerTaxOffice, "", payment.CustomerAddress, payment.LogoCompanyNr, payment.CustomerCity, payment.CustomerDistinct, payment.CustomerEmail);
@@ -907,7 +885,7 @@ namespace AgentLib
                         UnityData.DataFields.FieldByName("NOTES2").Value = payment.Description;
                         UnityData.DataFields.FieldByName("CURRSEL_TOTALS").Value = 1;//--Default
 
-                        Lines slsLines = (Lines)UnityData.DataFields.FieldByName("TRANSACTIONS").Lines;
+                        Lines slsLines = UnityData.DataFields.FieldByName("TRANSACTIONS").Lines;
                         slsLines.AppendLine();
                         slsLines[slsLines.Count - 1].FieldByName("TYPE").Value = 1; //-------Default
                         slsLines[slsLines.Count - 1].FieldByName("TRANNO").Value = "~";
@@ -924,7 +902,7 @@ namespace AgentLib
                         slsLines[slsLines.Count - 1].FieldByName("DUE_DATE").Value = payment.Date;//--Default
 
 
-                        Lines rlsLines = (Lines)slsLines[slsLines.Count - 1].FieldByName("PAYMENT_LIST").Lines;
+                        Lines rlsLines = slsLines[slsLines.Count - 1].FieldByName("PAYMENT_LIST").Lines;
                         rlsLines.AppendLine();
                         rlsLines[rlsLines.Count - 1].FieldByName("DATE").Value = payment.Date;
                         rlsLines[rlsLines.Count - 1].FieldByName("MODULENR").Value = 7;
@@ -941,13 +919,11 @@ namespace AgentLib
 
                         if (UnityData.Post())
                         {
-
-                            int newlogo = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);//internal_reference
                             var number = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                            payment.LogoId = newlogo;
+                            payment.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                             ctx.Entry(payment).State = System.Data.Entity.EntityState.Modified;
                             ctx.SaveChanges();
-                            string stteUpdate = ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangePaymentStatus/{1}/{2}/{3}", Helper.ServiceLink, payment.WebId, payment.LogoId, number));
+                            ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangePaymentStatus/{1}/{2}/{3}", Helper.ServiceLink, payment.WebId, payment.LogoId, number));
                         }
                         else
                         {
@@ -994,23 +970,19 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (((IUnityApplication)LogoHelper._UnityApp).CurrentFirm != payment.LogoCompanyNr)
+                        if (LogoHelper._UnityApp.CurrentFirm != payment.LogoCompanyNr)
                         {
-                            ((IUnityApplication)LogoHelper._UnityApp).CompanyLogout();
+                            LogoHelper._UnityApp.CompanyLogout();
 
-                            if (!((IUnityApplication)LogoHelper._UnityApp).CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
+                            if (!LogoHelper._UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
                                 throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
 
                         }
-                        string docdate =
-                            payment.Date.Date.Day.ToString().PadLeft(2, '0') + '.' +
-                            payment.Date.Date.Month.ToString().PadLeft(2, '0') + '.' +
-                            payment.Date.Date.Year.ToString();
 
                         string time =
                         (
@@ -1041,7 +1013,7 @@ namespace AgentLib
                         UnityData.DataFields.FieldByName("DIVISION").Value = payment.Division;
 
 
-                        slsLines = (Lines)UnityData.DataFields.FieldByName("TRANSACTIONS").Lines;
+                        slsLines = UnityData.DataFields.FieldByName("TRANSACTIONS").Lines;
                         slsLines.AppendLine();
                         slsLines[slsLines.Count - 1].FieldByName("ARP_CODE").Value = payment.CustomerCode; //cari_kodu					
                         slsLines[slsLines.Count - 1].FieldByName("TRANNO").Value = "~";
@@ -1052,7 +1024,7 @@ namespace AgentLib
                         slsLines[slsLines.Count - 1].FieldByName("BNLN_TC_AMOUNT").Value = payment.PaymentAmount;
 
 
-                        Lines rlsLines = (Lines)slsLines[slsLines.Count - 1].FieldByName("PAYMENT_LIST").Lines;
+                        Lines rlsLines = slsLines[slsLines.Count - 1].FieldByName("PAYMENT_LIST").Lines;
                         rlsLines.AppendLine();
                         rlsLines[rlsLines.Count - 1].FieldByName("DATE").Value = payment.Date;
                         rlsLines[rlsLines.Count - 1].FieldByName("MODULENR").Value = 5;
@@ -1073,12 +1045,11 @@ namespace AgentLib
 
                         if (UnityData.Post())
                         {
-                            int newlogo = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);//internal_reference
                             var number = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                            payment.LogoId = newlogo;
+                            payment.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                             ctx.Entry(payment).State = System.Data.Entity.EntityState.Modified;
                             ctx.SaveChanges();
-                            string stteUpdate = ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangePaymentStatus/{1}/{2}/{3}", Helper.ServiceLink, payment.WebId, payment.LogoId, number));
+                            ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangePaymentStatus/{1}/{2}/{3}", Helper.ServiceLink, payment.WebId, payment.LogoId, number));
                         }
                         else
                         {
@@ -1126,21 +1097,20 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (((IUnityApplication)LogoHelper._UnityApp).CurrentFirm != irsaliye.LogoCompanyNr)
+                        if (LogoHelper._UnityApp.CurrentFirm != irsaliye.LogoCompanyNr)
                         {
-                            ((IUnityApplication)LogoHelper._UnityApp).CompanyLogout();
+                            LogoHelper._UnityApp.CompanyLogout();
 
-                            if (!((IUnityApplication)LogoHelper._UnityApp).CompanyLogin(irsaliye.LogoCompanyNr, irsaliye.LogoPeriodNr))
+                            if (!LogoHelper._UnityApp.CompanyLogin(irsaliye.LogoCompanyNr, irsaliye.LogoPeriodNr))
                                 throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
 
                         }
 
-                        string docDate = irsaliye.Date.Date.Day.ToString().PadLeft(2, '0') + '.' + irsaliye.Date.Date.Month.ToString().PadLeft(2, '0') + '.' + irsaliye.Date.Date.Year.ToString();
                         string time = (irsaliye.Date.Millisecond + irsaliye.Date.Second * 256 + irsaliye.Date.Minute * 65536 + irsaliye.Date.Hour * 16777216).ToString();
                         int whNumber = irsaliye.Source, divNumber = irsaliye.Division,
                             depNumber = 0, factoryNumber = 0;
@@ -1292,21 +1262,17 @@ namespace AgentLib
 
                             throw new Exception(errorMsg);
                         }
-
-                        int InternalReference = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
-                        string LogoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                        irsaliye.LogoId = InternalReference;
+                        string logoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
+                        irsaliye.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                         ctx.Entry(irsaliye).State = System.Data.Entity.EntityState.Modified;
                         ctx.SaveChanges();
                         Helper.AddLogger.Debug("Context.SaveChanges()");
-                        string new_state =
-                            ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeWaybillStatus/{1}/{2}/{3}",
-                                Helper.ServiceLink, irsaliye.WebId, irsaliye.LogoId, LogoNumber));
+                        ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeWaybillStatus/{1}/{2}/{3}",
+                                Helper.ServiceLink, irsaliye.WebId, irsaliye.LogoId, logoNumber));
                     }
                     catch (Exception ex)
                     {
-                        string new_state =
-                            ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeWaybillStatusV2/{1}/{2}?message={3}",
+                        ObdarenApi.GetApiJsonString(string.Format("{0}/API/ChangeWaybillStatusV2/{1}/{2}?message={3}",
                                 Helper.ServiceLink, irsaliye.WebId, 0, ex.Message));
                         Helper.AddLogger.Fatal(ex);
                     }
@@ -1331,17 +1297,13 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
          
 
-                        string docdate =
-                            hurda.Date.Date.Day.ToString().PadLeft(2, '0') + '.' +
-                            hurda.Date.Date.Month.ToString().PadLeft(2, '0') + '.' +
-                            hurda.Date.Date.Year.ToString();
 
                         string time =
                         (
@@ -1407,11 +1369,9 @@ namespace AgentLib
 
                             throw new Exception(errorMsg.Replace('/','-'));
                         }
-
-                        int InternalReference = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
-                        string LogoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                        hurda.LogoId = InternalReference;
-                        hurda.LogoCode = LogoNumber;
+                        string logoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
+                        hurda.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
+                        hurda.LogoCode = logoNumber;
                         ctx.Entry(hurda).State = System.Data.Entity.EntityState.Modified;
                         ctx.SaveChanges();
                         Helper.AddLogger.Debug("Context.SaveChanges()");
@@ -1445,16 +1405,12 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
 
-                        string docdate =
-                            harcama.Date.Date.Day.ToString().PadLeft(2, '0') + '.' +
-                            harcama.Date.Date.Month.ToString().PadLeft(2, '0') + '.' +
-                            harcama.Date.Date.Year.ToString();
 
                         string time =
                         (
@@ -1521,11 +1477,9 @@ namespace AgentLib
 
                             throw new Exception(errorMsg.Replace('/', '-'));
                         }
-
-                        int InternalReference = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
-                        string LogoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                        harcama.LogoId = InternalReference;
-                        harcama.LogoCode = LogoNumber;
+                        string logoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
+                        harcama.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
+                        harcama.LogoCode = logoNumber;
                         ctx.Entry(harcama).State = System.Data.Entity.EntityState.Modified;
                         ctx.SaveChanges();
                         Helper.AddLogger.Debug("Context.SaveChanges()");
@@ -1559,17 +1513,13 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
 
 
-                        string docdate =
-                            parca.Date.Date.Day.ToString().PadLeft(2, '0') + '.' +
-                            parca.Date.Date.Month.ToString().PadLeft(2, '0') + '.' +
-                            parca.Date.Date.Year.ToString();
 
                         string time =
                         (
@@ -1642,12 +1592,10 @@ namespace AgentLib
 
                             throw new Exception(errorMsg.Replace('/', '-'));
                         }
-
-                        int InternalReference = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
-                        string LogoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                        parca.LogoId = InternalReference;
+                        string logoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
+                        parca.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                         ctx.Entry(parca).State = System.Data.Entity.EntityState.Modified;
-                        parca.LogoCode = LogoNumber;
+                        parca.LogoCode = logoNumber;
                         ctx.SaveChanges();
                         Helper.AddLogger.Debug("Context.SaveChanges()");
                         ObdarenApi.PostApiRequest(string.Format("{0}/API/PartRequests/ChangeStatus/{1}",
@@ -1682,17 +1630,13 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (((IUnityApplication)LogoHelper._UnityApp) == null || !LogoHelper.IsConnected)
+                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
 
 
-                        string docdate =
-                            transfer.Date.Date.Day.ToString().PadLeft(2, '0') + '.' +
-                            transfer.Date.Date.Month.ToString().PadLeft(2, '0') + '.' +
-                            transfer.Date.Date.Year.ToString();
 
                         string time =
                         (
@@ -1772,12 +1716,10 @@ namespace AgentLib
 
                             throw new Exception(errorMsg.Replace('/', '-'));
                         }
-
-                        int InternalReference = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
-                        string LogoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
-                        transfer.LogoId = InternalReference;
+                        string logoNumber = Convert.ToString(UnityData.DataFields.FieldByName("NUMBER").Value);
+                        transfer.LogoId = Helper.ObjToInt(UnityData.DataFields.FieldByName("INTERNAL_REFERENCE").Value);
                         ctx.Entry(transfer).State = System.Data.Entity.EntityState.Modified;
-                        transfer.LogoCode = LogoNumber;
+                        transfer.LogoCode = logoNumber;
                         ctx.SaveChanges();
                         Helper.AddLogger.Debug("Context.SaveChanges()");
                         ObdarenApi.PostApiRequest(string.Format("{0}/API/Transfers/ChangeStatus/{1}",
