@@ -107,7 +107,6 @@ namespace AgentLib
                     AutoReset = true
                 };
 
-                MyTimer.AutoReset = true;
                 MyTimer.Elapsed += myTimer_Tick;
                 MyTimer.Start();
 
@@ -117,7 +116,6 @@ namespace AgentLib
                     Interval = 60000,
                     AutoReset = true
                 };
-                UpdateTimer.AutoReset = true;
                 UpdateTimer.Elapsed += UpdateTimer_Elapsed;
                 UpdateTimer.Start();
             }
@@ -129,14 +127,14 @@ namespace AgentLib
 
         private static void UpdateTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            var psi = new System.Diagnostics.Process();
-            psi.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "" + "\\" + "ObdarenUpdateChecker.exe";
-            psi.StartInfo.Arguments = " -- ";
-            psi.StartInfo.CreateNoWindow = true;
-            psi.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-            psi.StartInfo.UseShellExecute = true;
-            psi.StartInfo.Verb = "runas";
-            psi.Start();
+            var process = new System.Diagnostics.Process();
+            process.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "\\ObdarenUpdateChecker.exe";
+            process.StartInfo.Arguments = " -- ";
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+            process.StartInfo.UseShellExecute = true;
+            process.StartInfo.Verb = "runas";
+            process.Start();
         }
 
         public static void StopService()
@@ -170,14 +168,14 @@ namespace AgentLib
                 _isActive = false;
             });
             Helper.AddLogger.Debug("Timer Start");
-            var psi = new System.Diagnostics.Process();
-            psi.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "" + "\\" + "ObdarenUpdateChecker.exe " + Helper.VelvaLix;
-            psi.StartInfo.Arguments = " -- ";
-            psi.StartInfo.CreateNoWindow = true;
-            psi.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-            psi.StartInfo.UseShellExecute = true;
-            psi.StartInfo.Verb = "runas";
-            psi.Start();
+            var process = new System.Diagnostics.Process();
+            process.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "\\ObdarenUpdateChecker.exe " + Helper.VelvaLix;
+            process.StartInfo.Arguments = " -- ";
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+            process.StartInfo.UseShellExecute = true;
+            process.StartInfo.Verb = "runas";
+            process.Start();
 
         }
 
@@ -249,8 +247,7 @@ namespace AgentLib
             {
                 var sc = new ServiceController($"VelvaLixService{velvaLixNumber}");
 
-                var x = sc.Status;
-                return x.ToString();
+                return sc.Status.ToString();
             }
             catch
             {

@@ -69,9 +69,6 @@ namespace AgentLib
                     td.Settings.Priority = System.Diagnostics.ProcessPriorityClass.High;
 
                     td.Principal.RunLevel = TaskRunLevel.Highest;
-                    td.Settings.Compatibility = TaskCompatibility.V2;
-                    td.Settings.Priority = System.Diagnostics.ProcessPriorityClass.High;
-                    td.Principal.RunLevel = TaskRunLevel.Highest;
 
 
                     // Register the task in the root folder
@@ -90,8 +87,8 @@ namespace AgentLib
         {
             try
             {
-                var Migrator = new DbMigrator(new AgentLib.Migrations.Configuration());
-                Migrator.Update();
+                var migrator = new DbMigrator(new AgentLib.Migrations.Configuration());
+                migrator.Update();
                 return true;
             }
             catch (Exception ex)
@@ -319,11 +316,11 @@ namespace AgentLib
                 }
                 else if (reader[col] is double)
                 {
-                    result.Add(col, ObjToDouble((double)reader[col]));
+                    result.Add(col, ObjToDouble(reader[col]));
                 }
                 else if (reader[col] is float)
                 {
-                    result.Add(col, ObjToDecimal((float)reader[col]));
+                    result.Add(col, ObjToDecimal(reader[col]));
                 }
                 else
                 {
@@ -381,9 +378,7 @@ namespace AgentLib
                         cm.CommandText = sqlString;
                         AddLogger.Debug("Sorgu:" + sqlString);
                         SqlDataReader reader = cm.ExecuteReader();
-                        var json = Helper.ReaderToJson(reader);
-                        string jsonString = JsonConvert.SerializeObject(json, Formatting.Indented);
-                        return jsonString;
+                        return JsonConvert.SerializeObject(Helper.ReaderToJson(reader), Formatting.Indented);
                     }
 
 
@@ -523,8 +518,6 @@ namespace AgentLib
         public static DateTime StrToDateTime(string value)
         {
             DateTime rtn;
-            rtn = new DateTime();
-
             if (!DateTime.TryParseExact(value, "d.MM.yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out rtn))
             {
                 rtn = DateTime.MinValue;

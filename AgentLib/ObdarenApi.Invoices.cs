@@ -13,7 +13,7 @@ namespace AgentLib
         {
             try
             {
-                string responseData = GetApiJsonString(Helper.ServiceLink + $"/API/Invoices/" + Helper.ServiceSecretKey + "/1");
+                string responseData = GetApiJsonString(Helper.ServiceLink + "/API/Invoices/" + Helper.ServiceSecretKey + "/1");
 
                 if (string.IsNullOrEmpty(responseData))
                     return;

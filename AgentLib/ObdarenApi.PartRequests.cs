@@ -19,21 +19,21 @@ namespace AgentLib
         {
             try
             {
-                string resultAlPartRequests = GetApiJsonString(Helper.ServiceLink + "/API/PartRequests/" + Helper.ServiceSecretKey);
-                if (string.IsNullOrEmpty(resultAlPartRequests))
+                string json = GetApiJsonString(Helper.ServiceLink + "/API/PartRequests/" + Helper.ServiceSecretKey);
+                if (string.IsNullOrEmpty(json))
                     return;
-                resultAlPartRequests = System.Net.WebUtility.HtmlDecode(resultAlPartRequests);
-                var requests = JsonConvert.DeserializeObject<List<dynamic>>(resultAlPartRequests);
-                Helper.JsonSave("GetScraps", resultAlPartRequests);
+                json = System.Net.WebUtility.HtmlDecode(json);
+                var requests = JsonConvert.DeserializeObject<List<dynamic>>(json);
+                Helper.JsonSave("GetScraps", json);
 
-                using (var Data = new DbModel())
+                using (var db = new DbModel())
                 {
-                    Data.PartRequests.RemoveRange(Data.PartRequests.Where(d => d.LogoId == 0).ToList());
-                    Data.SaveChanges();
+                    db.PartRequests.RemoveRange(db.PartRequests.Where(d => d.LogoId == 0).ToList());
+                    db.SaveChanges();
 
                     foreach (var item in requests)
                     {
-                        var scrap = new PartRequest()
+                        var partRequest = new PartRequest()
                         {
                             WebId = Helper.ObjToInt(item.id.Value),
                             Code = Helper.ObjToStr(item.code.Value),
@@ -45,7 +45,7 @@ namespace AgentLib
 
                         foreach (var line in item.lines)
                         {
-                            scrap.PartRequestLines.Add(new PartRequestLine
+                            partRequest.PartRequestLines.Add(new PartRequestLine
                             {
                                 ProductLogicalRef = Helper.ObjToStr(line.product_id.Value),
                                 ProductCode = Helper.ObjToStr(line.product.Value),
@@ -56,12 +56,12 @@ namespace AgentLib
                                 SourceOut = Helper.ObjToStr(line.warehouse_out.Value),
                             });
                         }
-                        if (!Data.PartRequests.Any(p => p.WebId == scrap.WebId))
+                        if (!db.PartRequests.Any(p => p.WebId == partRequest.WebId))
                         {
-                            Data.PartRequests.Add(scrap);
+                            db.PartRequests.Add(partRequest);
                         }
                     }
-                    Data.SaveChanges();
+                    db.SaveChanges();
                 }
             }
             catch (Exception Ex)

@@ -17,7 +17,7 @@ namespace AgentLib
                 string jsonString = GetApiJsonString(Helper.ServiceLink + "/API/Payments/" + Helper.ServiceSecretKey);
                 if (string.IsNullOrEmpty(jsonString)) return;
                 jsonString = WebUtility.HtmlDecode(jsonString);
-                List<dynamic> dForm9 = JsonConvert.DeserializeObject<List<dynamic>>(jsonString);
+                List<dynamic> payments = JsonConvert.DeserializeObject<List<dynamic>>(jsonString);
                 Helper.JsonSave("GetPayments", jsonString);
 
                 using (var db = new AgentLib.DbModel())
@@ -27,7 +27,7 @@ namespace AgentLib
                     db.SaveChanges();
 
 
-                    foreach (var p in dForm9)
+                    foreach (var p in payments)
                     {
                         var d = new Payment()
                         {

@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System.Net;
 using NLog;
 using System.Data;
-#pragma warning disable 169
 namespace AgentLib
 {
     public partial class ObdarenApi

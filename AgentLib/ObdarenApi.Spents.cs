@@ -18,28 +18,28 @@ namespace AgentLib
         {
             try
             {
-                var ObdarenApiJsonString = GetApiJsonString(Helper.ServiceLink + "/API/Spents/" + Helper.ServiceSecretKey);
-                if (string.IsNullOrEmpty(ObdarenApiJsonString)) return;
-                ObdarenApiJsonString = WebUtility.HtmlDecode(ObdarenApiJsonString);
-                var ObdarenApiData = JsonConvert.DeserializeObject<List<dynamic>>(ObdarenApiJsonString);
+                var json = GetApiJsonString(Helper.ServiceLink + "/API/Spents/" + Helper.ServiceSecretKey);
+                if (string.IsNullOrEmpty(json)) return;
+                json = WebUtility.HtmlDecode(json);
+                var jsonList = JsonConvert.DeserializeObject<List<dynamic>>(json);
 
-                Helper.JsonSave("GetScraps", ObdarenApiJsonString);
+                Helper.JsonSave("GetScraps", json);
                 using (var context = new DbModel())
                 {
                     context.Spents.RemoveRange(context.Spents.Where(w => w.LogoId == 0).ToList());
                     context.SaveChanges();
 
-                    foreach (var item in ObdarenApiData)
+                    foreach (var item in jsonList)
                     {
-                        Spent scrap = new Spent();
-                        scrap.WebId = Helper.ObjToInt(item.id.Value);
-                        scrap.Code = Helper.ObjToStr(item.code.Value);
-                        scrap.Service = Helper.ObjToStr(item.service.Value);
-                        scrap.Source = Helper.ObjToStr(item.warehouse.Value);
-                        scrap.Date = Convert.ToDateTime(item.created_at.Value);
+                        Spent spent = new Spent();
+                        spent.WebId = Helper.ObjToInt(item.id.Value);
+                        spent.Code = Helper.ObjToStr(item.code.Value);
+                        spent.Service = Helper.ObjToStr(item.service.Value);
+                        spent.Source = Helper.ObjToStr(item.warehouse.Value);
+                        spent.Date = Convert.ToDateTime(item.created_at.Value);
                         foreach (var subItem in item.lines)
                         {
-                            scrap.SpentLines.Add(new SpentLine
+                            spent.SpentLines.Add(new SpentLine
                             {
                                 ProductLogicalRef = Helper.ObjToStr(subItem.product_id.Value),
                                 ProductCode = Helper.ObjToStr(subItem.product.Value),
@@ -49,9 +49,9 @@ namespace AgentLib
                                 Source = Helper.ObjToStr(subItem.warehouse.Value),                                
                             });
                         }
-                        if (!(context.Spents.Any(p => p.WebId == scrap.WebId)))
+                        if (!(context.Spents.Any(p => p.WebId == spent.WebId)))
                         {
-                            context.Spents.Add(scrap);
+                            context.Spents.Add(spent);
                         }
                     }
                     context.SaveChanges();

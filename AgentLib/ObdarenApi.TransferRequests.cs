@@ -17,29 +17,29 @@ namespace AgentLib
 {
     public partial class ObdarenApi
     {
-        #region API job list
+        #region Transfers
 
         public static void GetTransferRequests()
         {
             try
             {
-                string parameter = GetApiJsonString(Helper.ServiceLink + "/API/Transfers/" + Helper.ServiceSecretKey);
-                if (string.IsNullOrEmpty(parameter))
+                string json = GetApiJsonString(Helper.ServiceLink + "/API/Transfers/" + Helper.ServiceSecretKey);
+                if (string.IsNullOrEmpty(json))
                     return;
-                parameter = WebUtility.HtmlDecode(parameter);
-                var list = JsonConvert.DeserializeObject<List<dynamic>>(parameter);
-                Helper.JsonSave("GetTransfers", parameter);
+                json = WebUtility.HtmlDecode(json);
+                var list = JsonConvert.DeserializeObject<List<dynamic>>(json);
+                Helper.JsonSave("GetTransfers", json);
                 using (DbModel db = new DbModel())
                 {
-                    var scrapsWithoutLogo = db.TransferRequests.Where(q => q.LogoId == 0).ToList();
-                    if (scrapsWithoutLogo.Any())
+                    var requestsWithoutLogo = db.TransferRequests.Where(q => q.LogoId == 0).ToList();
+                    if (requestsWithoutLogo.Any())
                     {
-                        db.TransferRequests.RemoveRange(scrapsWithoutLogo);
+                        db.TransferRequests.RemoveRange(requestsWithoutLogo);
                         db.SaveChanges();
                     }
                     foreach (var item in list)
                     {
-                        TransferRequest scrap = new TransferRequest()
+                        TransferRequest request = new TransferRequest()
                         {
                             WebId = Helper.ObjToInt(item.id.Value),
                             Code = Helper.ObjToStr(item.code.Value),
@@ -50,7 +50,7 @@ namespace AgentLib
                         };
                         foreach (var line in item.lines)
                         {
-                            scrap.TransferRequestLines.Add(new TransferRequestLine
+                            request.TransferRequestLines.Add(new TransferRequestLine
                             {
                                 ProductLogicalRef = Helper.ObjToStr(line.product_id.Value),
                                 ProductCode = Helper.ObjToStr(line.product.Value),
@@ -61,9 +61,9 @@ namespace AgentLib
                                 SourceOut = Helper.ObjToStr(line.warehouse_out.Value)
                             });
                         }
-                        if (!db.TransferRequests.Any(p => p.WebId == scrap.WebId))
+                        if (!db.TransferRequests.Any(p => p.WebId == request.WebId))
                         {
-                            db.TransferRequests.Add(scrap);
+                            db.TransferRequests.Add(request);
                         }
                     }
                     db.SaveChanges();

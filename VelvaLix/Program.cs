@@ -36,8 +36,6 @@ namespace VelvaLix
                 if (string.IsNullOrEmpty(args[0]))
                     Helper.VelvaLix = "1";
 
-                Helper.RegPath.Replace("VelvaLix", ("VelvaLix" + Helper.VelvaLix));
-
                 if (args.Length > 1)
                 {
                     if (args[1] == "restart")
@@ -64,13 +62,12 @@ namespace VelvaLix
             try
             {
                 string RegPath = "Software\\Microsoft\\VelvaLix\\";
-                RegistryKey registryk = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-                foreach (var valueName in registryk.OpenSubKey(RegPath, true).GetValueNames())
+                RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+                foreach (var valueName in localMachineKey.OpenSubKey(RegPath, true).GetValueNames())
                 {
-                    RegistryKey registryKey = registryk.OpenSubKey(RegPath, true) ?? registryk.CreateSubKey(RegPath);
-                    registryKey?.GetValue(valueName);
+                    RegistryKey registryKey = localMachineKey.OpenSubKey(RegPath, true) ?? localMachineKey.CreateSubKey(RegPath);
                     string TargetRegPath = RegPath.Replace("VelvaLix", "VelvaLix" + VelvaLix);
-                    RegistryKey targetRegistryKey = registryk.OpenSubKey(TargetRegPath, true) ?? registryk.CreateSubKey(TargetRegPath);
+                    RegistryKey targetRegistryKey = localMachineKey.OpenSubKey(TargetRegPath, true) ?? localMachineKey.CreateSubKey(TargetRegPath);
                     targetRegistryKey.SetValue(valueName, registryKey?.GetValue(valueName));
                 }
             }
@@ -82,7 +79,6 @@ namespace VelvaLix
 
         static void RestartService()
         {
-            string status = string.Empty;
             string agentStatus = Agent.GetServiceStatus(Helper.VelvaLix);
             if (agentStatus != "Service is not installed")
             {
@@ -107,7 +103,7 @@ namespace VelvaLix
                 Helper.AddLogger.Fatal("Servis yükleme hatası : " + ex.Message);
             }
 
-            status = Agent.GetServiceStatus(Helper.VelvaLix);
+            string status = Agent.GetServiceStatus(Helper.VelvaLix);
             if (status != ServiceControllerStatus.Stopped.ToString())
             {
                 return;
