@@ -358,11 +358,6 @@ namespace AgentLib
             return sb.ToString();
         }
 
-        public static string IsNullOrEmpty(string value)
-        {
-            return (string.IsNullOrEmpty(value)) ? "." : value;
-        }
-
         public static string GetJson(string sqlString, ref string errorMessage)
         {
 

@@ -75,7 +75,7 @@ namespace AgentLib
                 }
                 /***********************************/
 
-                UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doAccountsRP);
+                UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doAccountsRP);
                 UnityData.New();
 
 
@@ -87,13 +87,13 @@ namespace AgentLib
                     UnityData.DataFields.FieldByName("TITLE").Value = title.ToUpper();
                     UnityData.DataFields.FieldByName("ADDRESS1").Value = string.IsNullOrEmpty(address) ? "." : address;
                     UnityData.DataFields.FieldByName("TELEPHONE1").Value = Helper.ObjToStr(phone);
-                    UnityData.DataFields.FieldByName("DISTRICT").Value = Helper.IsNullOrEmpty(distinct);
-                    UnityData.DataFields.FieldByName("POSTAL_CODE").Value = Helper.IsNullOrEmpty(postCode) == "." ? 99999 : Helper.IsNullOrEmpty(postCode);
-                    UnityData.DataFields.FieldByName("CITY").Value = Helper.IsNullOrEmpty(city);
-                    UnityData.DataFields.FieldByName("TOWN").Value = Helper.IsNullOrEmpty("");
+                    UnityData.DataFields.FieldByName("DISTRICT").Value = Helper.BosveNullIseNoktaYaz(distinct);
+                    UnityData.DataFields.FieldByName("POSTAL_CODE").Value = Helper.BosveNullIseNoktaYaz(postCode) == "." ? 99999 : Helper.BosveNullIseNoktaYaz(postCode);
+                    UnityData.DataFields.FieldByName("CITY").Value = Helper.BosveNullIseNoktaYaz(city);
+                    UnityData.DataFields.FieldByName("TOWN").Value = Helper.BosveNullIseNoktaYaz("");
                     UnityData.DataFields.FieldByName("COUNTRY_CODE").Value = "TR";
                     UnityData.DataFields.FieldByName("COUNTRY").Value = "Türkiye";
-                    UnityData.DataFields.FieldByName("E_MAIL").Value = Helper.IsNullOrEmpty(email);
+                    UnityData.DataFields.FieldByName("E_MAIL").Value = Helper.BosveNullIseNoktaYaz(email);
                     UnityData.DataFields.FieldByName("PURCHBRWS").Value = 1;
                     UnityData.DataFields.FieldByName("SALESBRWS").Value = 1;
                     UnityData.DataFields.FieldByName("IMPBRWS").Value = 1;
@@ -166,20 +166,20 @@ namespace AgentLib
                     try
                     {
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (LogoHelper._UnityApp.CurrentFirm != order.LogoCompanyNr)
+                        if (LogoHelper.UnityApp.CurrentFirm != order.LogoCompanyNr)
                         {
-                            LogoHelper._UnityApp.CompanyLogout();
+                            LogoHelper.UnityApp.CompanyLogout();
 
-                            if (!LogoHelper._UnityApp.CompanyLogin(order.LogoCompanyNr,
+                            if (!LogoHelper.UnityApp.CompanyLogin(order.LogoCompanyNr,
                                 order.LogoPeriodNr))
                                 throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ",
-                                    LogoHelper._UnityApp.GetLastErrorString(),
-                                    LogoHelper._UnityApp.GetLastError()));
+                                    LogoHelper.UnityApp.GetLastErrorString(),
+                                    LogoHelper.UnityApp.GetLastError()));
                         }
 
                         string time = (order.Date.Second * 256 + order.Date.Minute * 65536 + order.Date.Hour * 16777216)
@@ -192,7 +192,7 @@ namespace AgentLib
                             order.CustomerCity, order.CustomerDistinct, order.CustomerEmail);
 
                         UnityObjects.Data UnityData =
-                            LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doSalesOrderSlip);
+                            LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doSalesOrderSlip);
                         UnityData.New();
 
                         UnityData.DataFields.FieldByName("ARP_CODE").Value = order.CustomerCode;
@@ -401,17 +401,17 @@ namespace AgentLib
                         string err = string.Empty;
 
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (LogoHelper._UnityApp.CurrentFirm != inv.LogoCompanyNr)
+                        if (LogoHelper.UnityApp.CurrentFirm != inv.LogoCompanyNr)
                         {
-                            LogoHelper._UnityApp.CompanyLogout();
+                            LogoHelper.UnityApp.CompanyLogout();
 
-                            if (!LogoHelper._UnityApp.CompanyLogin(inv.LogoCompanyNr, inv.LogoPeriodNr))
-                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
+                            if (!LogoHelper.UnityApp.CompanyLogin(inv.LogoCompanyNr, inv.LogoPeriodNr))
+                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper.UnityApp.GetLastErrorString(), LogoHelper.UnityApp.GetLastError()));
 
                         }
 
@@ -425,7 +425,7 @@ namespace AgentLib
                         PostCustomer(inv.CustomerCode, inv.CustomerTitle, inv.CustomerName, inv.CustomerPhone, inv.CustomerTc, inv.CustomerTax,
                            inv.CustomerTaxOffice, inv.CustomerPostCode, inv.CustomerAddress, inv.LogoCompanyNr, inv.CustomerCity, inv.CustomerDistinct, inv.CustomerEmail);
                         Helper.AddLogger.Debug("PostCustomer End");
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doSalesInvoice);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doSalesInvoice);
                         UnityData.New();
                         // Genel Alanlar
                             UnityData.DataFields.FieldByName("NUMBER").Value = "~";
@@ -490,13 +490,13 @@ namespace AgentLib
 
 
                         Helper.AddLogger.Debug("Invoice 3 ");
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_ADDR1").Value = Helper.IsNullOrEmpty(inv.CustomerAddress);
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_CITY").Value = Helper.IsNullOrEmpty(inv.CustomerCity);
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_ADDR1").Value = Helper.BosveNullIseNoktaYaz(inv.CustomerAddress);
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_CITY").Value = Helper.BosveNullIseNoktaYaz(inv.CustomerCity);
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_COUNTRYCODE").Value = "TR";//***** Ülke Kod
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_COUNTRY").Value = "TÜRKİYE";
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_DISTRICT").Value = Helper.IsNullOrEmpty(inv.CustomerDistinct);
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_DISTRICT").Value = Helper.BosveNullIseNoktaYaz(inv.CustomerDistinct);
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_TOWN").Value = ".";
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_EMAILADDR").Value = Helper.IsNullOrEmpty(inv.CustomerEmail);
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_EMAILADDR").Value = Helper.BosveNullIseNoktaYaz(inv.CustomerEmail);
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_ISPERCURR").Value = "1";
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_INTPAYMENTDATE").Value = docdate;
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_INTPAYMENTAGENT").Value = inv.Paymentor;
@@ -633,17 +633,17 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (LogoHelper._UnityApp.CurrentFirm != payment.LogoCompanyNr)
+                        if (LogoHelper.UnityApp.CurrentFirm != payment.LogoCompanyNr)
                         {
-                            LogoHelper._UnityApp.CompanyLogout();
+                            LogoHelper.UnityApp.CompanyLogout();
 
-                            if (!LogoHelper._UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
-                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
+                            if (!LogoHelper.UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
+                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper.UnityApp.GetLastErrorString(), LogoHelper.UnityApp.GetLastError()));
 
                         }
 
@@ -657,7 +657,7 @@ namespace AgentLib
 
                         PostCustomer(payment.CustomerCode, payment.CustomerTitle, payment.CustomerName, payment.CustomerPhone, payment.CustomerTc, payment.CustomerTax,
                             payment.CustomerTaxOffice, "", payment.CustomerAddress, payment.LogoCompanyNr, payment.CustomerCity, payment.CustomerDistinct, payment.CustomerEmail);
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doARAPVoucher);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doARAPVoucher);
                         UnityData.New();
 
                         UnityData.DataFields.FieldByName("NUMBER").Value = "~";
@@ -743,16 +743,16 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
-                        if (LogoHelper._UnityApp.CurrentFirm != payment.LogoCompanyNr)
+                        if (LogoHelper.UnityApp.CurrentFirm != payment.LogoCompanyNr)
                         {
-                            LogoHelper._UnityApp.CompanyLogout();
+                            LogoHelper.UnityApp.CompanyLogout();
 
-                            if (!LogoHelper._UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
-                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
+                            if (!LogoHelper.UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
+                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper.UnityApp.GetLastErrorString(), LogoHelper.UnityApp.GetLastError()));
 
                         }
                         string docdate =
@@ -762,7 +762,7 @@ namespace AgentLib
 
                         PostCustomer(payment.CustomerCode, payment.CustomerTitle, payment.CustomerName, payment.CustomerPhone, payment.CustomerTc, payment.CustomerTax,
                             payment.CustomerTaxOffice, "", payment.CustomerAddress, payment.LogoCompanyNr, payment.CustomerCity, payment.CustomerDistinct, payment.CustomerEmail);
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doSafeDepositTrans);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doSafeDepositTrans);
                         UnityData.New();
 
                         UnityData.DataFields.FieldByName("TYPE").Value = 11;
@@ -858,22 +858,22 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
-                        if (LogoHelper._UnityApp.CurrentFirm != payment.LogoCompanyNr)
+                        if (LogoHelper.UnityApp.CurrentFirm != payment.LogoCompanyNr)
                         {
-                            LogoHelper._UnityApp.CompanyLogout();
+                            LogoHelper.UnityApp.CompanyLogout();
 
-                            if (!LogoHelper._UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
-                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
+                            if (!LogoHelper.UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
+                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper.UnityApp.GetLastErrorString(), LogoHelper.UnityApp.GetLastError()));
 
                         }
 
                         PostCustomer(payment.CustomerCode, payment.CustomerTitle, payment.CustomerName, payment.CustomerPhone, payment.CustomerTc, payment.CustomerTax,
                             payment.CustomerTaxOffice, "", payment.CustomerAddress, payment.LogoCompanyNr, payment.CustomerCity, payment.CustomerDistinct, payment.CustomerEmail);
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doBankVoucher);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doBankVoucher);
                         UnityData.New();
 
                         UnityData.DataFields.FieldByName("DATE").Value = payment.Date;
@@ -970,17 +970,17 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (LogoHelper._UnityApp.CurrentFirm != payment.LogoCompanyNr)
+                        if (LogoHelper.UnityApp.CurrentFirm != payment.LogoCompanyNr)
                         {
-                            LogoHelper._UnityApp.CompanyLogout();
+                            LogoHelper.UnityApp.CompanyLogout();
 
-                            if (!LogoHelper._UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
-                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
+                            if (!LogoHelper.UnityApp.CompanyLogin(payment.LogoCompanyNr, payment.LogoPeriodNr))
+                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper.UnityApp.GetLastErrorString(), LogoHelper.UnityApp.GetLastError()));
 
                         }
 
@@ -993,7 +993,7 @@ namespace AgentLib
 
                         PostCustomer(payment.CustomerCode, payment.CustomerTitle, payment.CustomerName, payment.CustomerPhone, payment.CustomerTc, payment.CustomerTax,
                             payment.CustomerTaxOffice, "", payment.CustomerAddress, payment.LogoCompanyNr, payment.CustomerCity, payment.CustomerDistinct, payment.CustomerEmail);
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doARAPVoucher);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doARAPVoucher);
                         UnityData.New();
 
                         Lines slsLines;
@@ -1097,17 +1097,17 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
 
-                        if (LogoHelper._UnityApp.CurrentFirm != irsaliye.LogoCompanyNr)
+                        if (LogoHelper.UnityApp.CurrentFirm != irsaliye.LogoCompanyNr)
                         {
-                            LogoHelper._UnityApp.CompanyLogout();
+                            LogoHelper.UnityApp.CompanyLogout();
 
-                            if (!LogoHelper._UnityApp.CompanyLogin(irsaliye.LogoCompanyNr, irsaliye.LogoPeriodNr))
-                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper._UnityApp.GetLastErrorString(), LogoHelper._UnityApp.GetLastError()));
+                            if (!LogoHelper.UnityApp.CompanyLogin(irsaliye.LogoCompanyNr, irsaliye.LogoPeriodNr))
+                                throw new Exception(string.Format("GetLastErrorString:'{0}', GetLastError:'{1}' ", LogoHelper.UnityApp.GetLastErrorString(), LogoHelper.UnityApp.GetLastError()));
 
                         }
 
@@ -1119,7 +1119,7 @@ namespace AgentLib
                            irsaliye.CustomerTaxOffice, irsaliye.CustomerPostCode, irsaliye.CustomerAddress, irsaliye.LogoCompanyNr, irsaliye.CustomerCity, irsaliye.CustomerDistinct, irsaliye.CustomerEmail);
                         Helper.AddLogger.Debug("PostCustomer End");
 
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doSalesDispatch);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doSalesDispatch);
                         UnityData.New();
                         // Genel Alanlar
 
@@ -1160,14 +1160,14 @@ namespace AgentLib
                             UnityData.DataFields.FieldByName("EARCHIVEDETR_ISCOMP").Value = 0;
                             UnityData.DataFields.FieldByName("EARCHIVEDETR_TCKNO").Value = (irsaliye.CustomerTc?.Length == 11 ? irsaliye.CustomerTc : "11111111111");
                         }
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_ADDR1").Value = Helper.IsNullOrEmpty(irsaliye.CustomerAddress);
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_CITY").Value = Helper.IsNullOrEmpty(irsaliye.CustomerCity);
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_ADDR1").Value = Helper.BosveNullIseNoktaYaz(irsaliye.CustomerAddress);
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_CITY").Value = Helper.BosveNullIseNoktaYaz(irsaliye.CustomerCity);
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_COUNTRYCODE").Value = "TR";//***** Ülke Kod
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_COUNTRY").Value = "TÜRKİYE";
 
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_DISTRICT").Value = Helper.IsNullOrEmpty(irsaliye.CustomerDistinct);
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_DISTRICT").Value = Helper.BosveNullIseNoktaYaz(irsaliye.CustomerDistinct);
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_TOWN").Value = ".";
-                        UnityData.DataFields.FieldByName("EARCHIVEDETR_EMAILADDR").Value = Helper.IsNullOrEmpty(irsaliye.CustomerEmail);
+                        UnityData.DataFields.FieldByName("EARCHIVEDETR_EMAILADDR").Value = Helper.BosveNullIseNoktaYaz(irsaliye.CustomerEmail);
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_ISPERCURR").Value = "1";
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_INTPAYMENTDATE").Value = irsaliye.Date;
                         UnityData.DataFields.FieldByName("EARCHIVEDETR_INTPAYMENTAGENT").Value = irsaliye.Paymentor;
@@ -1297,7 +1297,7 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
@@ -1313,7 +1313,7 @@ namespace AgentLib
                                 (hurda.Date.Hour * 16777216)).ToString();
 
 
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doMaterialSlip);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doMaterialSlip);
                         UnityData.New();
 
                         // Genel Alanlar
@@ -1333,7 +1333,7 @@ namespace AgentLib
 
                             mlsLines[mlsLines.Count - 1].FieldByName("LINE_TYPE").Value = 0;
                             mlsLines[mlsLines.Count - 1].FieldByName("QUANTITY").Value = mlsLine.Quantity;
-                            LogoHelper.LogoProductUnit product = LogoHelper.GetUnitCode(LogoHelper._UnityApp.CurrentFirm, mlsLine.ProductCode, 1, mlsLine.ProductLogicalRef);
+                            LogoHelper.LogoProductUnit product = LogoHelper.GetUnitCode(LogoHelper.UnityApp.CurrentFirm, mlsLine.ProductCode, 1, mlsLine.ProductLogicalRef);
 
                             if (product == null)
                                 throw new Exception(mlsLine.ProductCode + " Kodlu Malzemenin birim seti bulunamadı ");
@@ -1405,7 +1405,7 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
@@ -1420,7 +1420,7 @@ namespace AgentLib
                                 (harcama.Date.Hour * 16777216)).ToString();
 
 
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doMaterialSlip);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doMaterialSlip);
                         UnityData.New();
 
                         // Genel Alanlar
@@ -1441,7 +1441,7 @@ namespace AgentLib
 
                             mlsLines[mlsLines.Count - 1].FieldByName("LINE_TYPE").Value = 0;
                             mlsLines[mlsLines.Count - 1].FieldByName("QUANTITY").Value = mlsLine.Quantity;
-                            LogoHelper.LogoProductUnit product = LogoHelper.GetUnitCode(LogoHelper._UnityApp.CurrentFirm, mlsLine.ProductCode, 1, mlsLine.ProductLogicalRef);
+                            LogoHelper.LogoProductUnit product = LogoHelper.GetUnitCode(LogoHelper.UnityApp.CurrentFirm, mlsLine.ProductCode, 1, mlsLine.ProductLogicalRef);
 
                             if (product == null)
                                 throw new Exception(mlsLine.ProductCode + " Kodlu Malzemenin birim seti bulunamadı ");
@@ -1513,7 +1513,7 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
@@ -1529,7 +1529,7 @@ namespace AgentLib
                                 (parca.Date.Hour * 16777216)).ToString();
 
 
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doDemand);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doDemand);
                         UnityData.New();
 
                         // Genel Alanlar
@@ -1557,7 +1557,7 @@ namespace AgentLib
                             mlsLines[mlsLines.Count - 1].FieldByName("INVUSE_PARAM").Value = 1; 
 
 
-                            LogoHelper.LogoProductUnit product = LogoHelper.GetUnitCode(LogoHelper._UnityApp.CurrentFirm, mlsLine.ProductCode, 1, mlsLine.ProductLogicalRef);
+                            LogoHelper.LogoProductUnit product = LogoHelper.GetUnitCode(LogoHelper.UnityApp.CurrentFirm, mlsLine.ProductCode, 1, mlsLine.ProductLogicalRef);
 
                             if (product == null)
                                 throw new Exception(mlsLine.ProductCode + " Kodlu Malzemenin birim seti bulunamadı ");
@@ -1630,7 +1630,7 @@ namespace AgentLib
                     {
                         string err = string.Empty;
                         LogoHelper.CheckObjectMemorySize();
-                        if (LogoHelper._UnityApp == null || !LogoHelper.IsConnected)
+                        if (LogoHelper.UnityApp == null || !LogoHelper.IsConnected)
                             LogoHelper.Connect(ref err);
                         if (!string.IsNullOrEmpty(err))
                             throw new Exception(err);
@@ -1646,7 +1646,7 @@ namespace AgentLib
                                 (transfer.Date.Hour * 16777216)).ToString();
 
 
-                        UnityObjects.Data UnityData = LogoHelper._UnityApp.NewDataObject(UnityObjects.DataObjectType.doMaterialSlip);
+                        UnityObjects.Data UnityData = LogoHelper.UnityApp.NewDataObject(UnityObjects.DataObjectType.doMaterialSlip);
                         UnityData.New();
 
                         // Genel Alanlar
@@ -1676,7 +1676,7 @@ namespace AgentLib
 
                             mlsLines[mlsLines.Count - 1].FieldByName("LINE_TYPE").Value = 0;
                             mlsLines[mlsLines.Count - 1].FieldByName("QUANTITY").Value = mlsLine.Quantity;
-                            LogoHelper.LogoProductUnit product = LogoHelper.GetUnitCode(LogoHelper._UnityApp.CurrentFirm, mlsLine.ProductCode, 1, mlsLine.ProductLogicalRef);
+                            LogoHelper.LogoProductUnit product = LogoHelper.GetUnitCode(LogoHelper.UnityApp.CurrentFirm, mlsLine.ProductCode, 1, mlsLine.ProductLogicalRef);
 
                             if (product == null)
                                 throw new Exception(mlsLine.ProductCode + " Kodlu Malzemenin birim seti bulunamadı ");
