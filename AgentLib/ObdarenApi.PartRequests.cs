@@ -24,7 +24,7 @@ namespace AgentLib
                     return;
                 json = System.Net.WebUtility.HtmlDecode(json);
                 var requests = JsonConvert.DeserializeObject<List<dynamic>>(json);
-                Helper.JsonSave("GetScraps", json);
+                Helper.JsonSave("GetPartRequests", json);
 
                 using (var db = new DbModel())
                 {
@@ -49,7 +49,7 @@ namespace AgentLib
                             {
                                 ProductLogicalRef = Helper.ObjToStr(line.product_id.Value),
                                 ProductCode = Helper.ObjToStr(line.product.Value),
-                                Quantity = Helper.ObjToInt(line.quantity.Value),
+                                Quantity = Helper.ObjToDouble(line.quantity.Value),
                                 Serial = Helper.ObjToStr(line.serial.Value),
                                 Description = Helper.ObjToStr(line.description.Value),
                                 SourceIn = Helper.ObjToStr(line.warehouse_in.Value),

@@ -44,7 +44,7 @@ namespace AgentLib
                             {
                                 ProductLogicalRef = Helper.ObjToStr(item.product_id.Value),
                                 ProductCode = Helper.ObjToStr(item.product.Value),
-                                Quantity = Helper.ObjToInt(item.quantity.Value),
+                                Quantity = Helper.ObjToDouble(item.quantity.Value),
                                 Serial = Helper.ObjToStr(item.serial.Value),
                                 Description = Helper.ObjToStr(item.description.Value),
                                 Source = Helper.ObjToStr(item.warehouse.Value)

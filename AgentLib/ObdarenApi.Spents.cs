@@ -23,7 +23,7 @@ namespace AgentLib
                 json = WebUtility.HtmlDecode(json);
                 var jsonList = JsonConvert.DeserializeObject<List<dynamic>>(json);
 
-                Helper.JsonSave("GetScraps", json);
+                Helper.JsonSave("GetSpents", json);
                 using (var context = new DbModel())
                 {
                     context.Spents.RemoveRange(context.Spents.Where(w => w.LogoId == 0).ToList());
@@ -43,7 +43,7 @@ namespace AgentLib
                             {
                                 ProductLogicalRef = Helper.ObjToStr(subItem.product_id.Value),
                                 ProductCode = Helper.ObjToStr(subItem.product.Value),
-                                Quantity = Helper.ObjToInt(subItem.quantity.Value),
+                                Quantity = Helper.ObjToDouble(subItem.quantity.Value),
                                 Serial = Helper.ObjToStr(subItem.serial.Value),
                                 Description = Helper.ObjToStr(subItem.description.Value),
                                 Source = Helper.ObjToStr(subItem.warehouse.Value),                                

@@ -54,7 +54,7 @@ namespace AgentLib
                             {
                                 ProductLogicalRef = Helper.ObjToStr(line.product_id.Value),
                                 ProductCode = Helper.ObjToStr(line.product.Value),
-                                Quantity = Helper.ObjToInt(line.quantity.Value),
+                                Quantity = Helper.ObjToDouble(line.quantity.Value),
                                 Serial = Helper.ObjToStr(line.serial.Value),
                                 Description = Helper.ObjToStr(line.description.Value),
                                 SourceIn = Helper.ObjToStr(line.warehouse_in.Value),

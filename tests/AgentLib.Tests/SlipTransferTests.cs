@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
@@ -48,6 +50,7 @@ namespace AgentLib.Tests
             var slip = Posted("doMaterialSlip", "08:00:00");
             Assert.Equal("16", (string)slip.Element("TYPE"));
             Assert.Equal(new[] { "M-001", "M-002" }, Lines(slip, "ITEM_CODE"));
+            Assert.Equal(new[] { "2", "1.5" }, Lines(slip, "QUANTITY"));
             Assert.Equal(new[] { "1", "2" }, Lines(slip, "SOURCEINDEX"));
             Assert.Equal(new[] { "ADET", "ADET" }, Lines(slip, "UNIT_CODE"));
             using (var db = new DbModel())
@@ -78,6 +81,7 @@ namespace AgentLib.Tests
             var slip = Posted("doMaterialSlip", "08:20:00");
             Assert.Equal(("12", "1"), ((string)slip.Element("TYPE"), (string)slip.Element("SOURCE_WH")));
             Assert.Equal(new[] { "M-002" }, Lines(slip, "ITEM_CODE"));
+            Assert.Equal(new[] { "6.5" }, Lines(slip, "QUANTITY"));
             using (var db = new DbModel())
                 AssertReported("Spents", 6001, slip, db.Spents.Single(s => s.WebId == 6001));
         }
@@ -91,11 +95,33 @@ namespace AgentLib.Tests
             var demand = Posted("doDemand", "08:30:00");
             Assert.Equal("2", (string)demand.Element("LINE_CNT"));
             Assert.Equal(new[] { "1", "2" }, Lines(demand, "LINE_NO"));
-            Assert.Equal(new[] { "3", "4" }, Lines(demand, "AMOUNT"));
+            Assert.Equal(new[] { "3", "4.5" }, Lines(demand, "AMOUNT"));
             Assert.Equal(new[] { "2", "3" }, Lines(demand, "SOURCE_INDEX"));
             Assert.Equal(new[] { "1", "0" }, Lines(demand, "REAL_SRC_INDEX"));
             using (var db = new DbModel())
                 AssertReported("PartRequests", 7001, demand, db.PartRequests.Single(s => s.WebId == 7001));
+        }
+
+        [Fact]
+        public void EachSlipDownloadIsSavedUnderItsOwnName()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory + "\\json";
+            Directory.CreateDirectory(folder);
+            try
+            {
+                ObdarenApi.GetScraps();
+                ObdarenApi.GetSpents();
+                ObdarenApi.GetPartRequests();
+
+                Assert.Contains("HRD-5002", File.ReadAllText(folder + "\\GetScraps.txt"));
+                Assert.True(File.Exists(folder + "\\GetSpents.txt") && File.Exists(folder + "\\GetPartRequests.txt"));
+            }
+            finally
+            {
+                foreach (var name in new[] { "GetScraps", "GetSpents", "GetPartRequests" })
+                    File.Delete(folder + "\\" + name + ".txt");
+                Directory.Delete(folder);
+            }
         }
 
         [Fact]
@@ -106,6 +132,7 @@ namespace AgentLib.Tests
 
             var perSlip = Posted("doMaterialSlip", "08:40:00");
             Assert.Equal(("25", "1", "2"), ((string)perSlip.Element("TYPE"), (string)perSlip.Element("SOURCE_WH"), (string)perSlip.Element("DEST_WH")));
+            Assert.Equal(new[] { "5.5" }, Lines(perSlip, "QUANTITY"));
             var perLine = Posted("doMaterialSlip", "08:50:00");
             Assert.Equal(new[] { "3" }, Lines(perLine, "SOURCEINDEX"));
             Assert.Equal(new[] { "4" }, Lines(perLine, "DESTINDEX"));
