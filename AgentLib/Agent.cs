@@ -94,6 +94,8 @@ namespace AgentLib
                 if (CheckStatus() == 1)
                 {
                     Ws.Stop();
+                    MyTimer?.Stop();
+                    UpdateTimer?.Stop();
                 }
                 Ws = new WebServer(SendResponse, "http://*:" + Helper.ServicePort + "/");
                 Ws.Run();
@@ -146,6 +148,7 @@ namespace AgentLib
                 Status = false;
                 CheckStatus();
                 MyTimer?.Stop();
+                UpdateTimer?.Stop();
                 Helper.AddLogger.Debug("Timer_Stop");
                 LogoHelper.DisConnect();
                 Helper.AddLogger.Debug("LogoHelper.DisConnect();");

@@ -102,13 +102,13 @@ namespace AgentLib
         {
             try
             {
-                var localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-                var localKeyValue = localMachineKey.OpenSubKey(RegPath, true) ?? localMachineKey.CreateSubKey(RegPath);
-                localKeyValue?.SetValue(keyname, value);
+                using (var localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+                using (var localKeyValue = localMachineKey.OpenSubKey(RegPath, true) ?? localMachineKey.CreateSubKey(RegPath))
+                    localKeyValue?.SetValue(keyname, value);
             }
-            catch
+            catch (Exception ex)
             {
-                AddLogger.Fatal($"SaveRegedit");
+                AddLogger.Fatal(GetErrorMessage("SaveRegedit", ex));
             }
         }
 
@@ -117,13 +117,13 @@ namespace AgentLib
         {
             try
             {
-                var localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-                var localKeyValue = localMachineKey.OpenSubKey(RegPath, true) ?? localMachineKey.CreateSubKey(RegPath);
-                return localKeyValue?.GetValue(keyname, defVal);
+                using (var localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+                using (var localKeyValue = localMachineKey.OpenSubKey(RegPath, true) ?? localMachineKey.CreateSubKey(RegPath))
+                    return localKeyValue?.GetValue(keyname, defVal);
             }
-            catch
+            catch (Exception ex)
             {
-                AddLogger.Fatal($"ReadRegedit");
+                AddLogger.Fatal(GetErrorMessage("ReadRegedit", ex));
                 return defVal;
             }
         }
@@ -400,7 +400,7 @@ namespace AgentLib
                     cn.Open();
                     using (SqlCommand cm = new SqlCommand())
                     {
-                        int index = sqlString.ToLower().IndexOf("from");
+                        int index = Regex.Match(sqlString, @"\bfrom\b(?![^(]*\))", RegexOptions.IgnoreCase).Index;
                         cm.Connection = cn;
                         cm.CommandText = "SELECT count(*) " + sqlString.Substring(index, sqlString.Length - index);
                         SqlDataReader reader = cm.ExecuteReader();
@@ -410,7 +410,7 @@ namespace AgentLib
                     cn.Close();
 
                     int limitInt = Convert.ToInt32(limit);
-                    for (int page = 0; page <= rowCount / limitInt; page++)
+                    for (int page = 0; page <= (rowCount - 1) / limitInt; page++)
                     {
                         cn.Open();
                         IEnumerable<Dictionary<string, object>> jsonObject = null;

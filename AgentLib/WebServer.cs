@@ -39,6 +39,7 @@ namespace AgentLib
                             catch (Exception ex)
                             {
                                 Helper.AddLogger.Fatal("WebServer Hata:" + ex.Message);
+                                ctx.Response.StatusCode = 500;
                             }
                             finally
                             {

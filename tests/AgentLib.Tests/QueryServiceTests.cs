@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
@@ -25,6 +26,9 @@ namespace AgentLib.Tests
         public void AQueryIsAnsweredWithItsRowsUntilTheServiceStops()
         {
             Agent.StartService();
+            var (firstTimer, firstUpdateTimer) = (Agent.MyTimer, Agent.UpdateTimer);
+            Agent.StartService();
+            Assert.False(firstTimer.Enabled || firstUpdateTimer.Enabled);
             try
             {
                 var rows = JArray.Parse(Post("query=SELECT CODE, DEFINITION_ FROM LG_017_CLCARD WHERE CODE <> '120.003'&api=obdaren"));
@@ -37,6 +41,7 @@ namespace AgentLib.Tests
             {
                 Agent.StopService();
             }
+            Assert.False(Agent.MyTimer.Enabled || Agent.UpdateTimer.Enabled);
             Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", int.Parse(Helper.ServicePort)));
         }
 
@@ -64,6 +69,18 @@ namespace AgentLib.Tests
         }
 
         [Fact]
+        public void PagesAreCountedFromTheMainFromAndEndWithTheLastRow()
+        {
+            var error = "";
+            Assert.Equal("Başarılı!", Helper.GetAndPostQuery("SELECT CODE, (SELECT COUNT(*) FROM LG_017_CLCARD) AS CARDS FROM LG_017_ITEMS WHERE CODE <> 'M-005'",
+                "items", Helper.ServiceLink + "/push-counted", "2", "10", "crm", ref error));
+
+            var pages = StandIns.WebLog().Where(c => (string)c["path"] == "/push-counted").Select(c => JObject.Parse((string)c["form"]["data"])).ToArray();
+            Assert.Equal(new[] { "0", "1" }, pages.Select(p => (string)p["page"]));
+            Assert.Equal(new[] { "M-001", "M-002", "M-003", "M-004" }, pages.SelectMany(p => p["data"]).Select(r => (string)r["CODE"]));
+        }
+
+        [Fact]
         public void ErrorsAreAnsweredAsErrorMessages()
         {
             Agent.StartService();
@@ -79,6 +96,20 @@ namespace AgentLib.Tests
             finally
             {
                 Agent.StopService();
+            }
+
+            var port = StandIns.FreePort();
+            var failing = new WebServer(request => throw new InvalidOperationException("yanıt yok"), $"http://127.0.0.1:{port}/");
+            failing.Run();
+            try
+            {
+                using (var client = new WebClient())
+                    Assert.Equal(HttpStatusCode.InternalServerError,
+                        ((HttpWebResponse)Assert.Throws<WebException>(() => client.DownloadString($"http://127.0.0.1:{port}/")).Response).StatusCode);
+            }
+            finally
+            {
+                failing.Stop();
             }
         }
     }
