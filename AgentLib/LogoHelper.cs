@@ -144,13 +144,13 @@ namespace AgentLib
                 if (!string.IsNullOrEmpty(Helper.LogoPath))
                 {
                     var p = new Process();
-                    // redirect the output
+                    // run elevated, the output is not redirected
                     p.StartInfo.FileName = Helper.LogoPath;
-                    p.StartInfo.UseShellExecute = false;
+                    p.StartInfo.UseShellExecute = true;
                     p.StartInfo.Verb = "runas";
                     p.StartInfo.CreateNoWindow = true;
-                    p.StartInfo.RedirectStandardOutput = true;
-                    p.StartInfo.RedirectStandardError = true;
+                    p.StartInfo.RedirectStandardOutput = false;
+                    p.StartInfo.RedirectStandardError = false;
                     p.Start();
 
                     System.Threading.Thread.Sleep(3000);
@@ -189,13 +189,13 @@ namespace AgentLib
                 if (!string.IsNullOrEmpty(Helper.LogoPath))
                 {
                     var p = new Process();
-                    // redirect the output
+                    // run elevated, the output is not redirected
                     p.StartInfo.FileName = Helper.LogoPath;
-                    p.StartInfo.UseShellExecute = false;
+                    p.StartInfo.UseShellExecute = true;
                     p.StartInfo.Verb = "runas";
                     p.StartInfo.CreateNoWindow = true;
-                    p.StartInfo.RedirectStandardOutput = true;
-                    p.StartInfo.RedirectStandardError = true;
+                    p.StartInfo.RedirectStandardOutput = false;
+                    p.StartInfo.RedirectStandardError = false;
                     p.Start();
 
                     System.Threading.Thread.Sleep(3000);
@@ -209,8 +209,8 @@ namespace AgentLib
                     p2.StartInfo.UseShellExecute = true;
                     p2.StartInfo.Verb = "runas";
                     p2.Start();
-                    Helper.AddLogger.Fatal("DisConnect" + e);
                 }
+                Helper.AddLogger.Fatal("DisConnect" + e);
             }
         }
 
@@ -225,7 +225,8 @@ namespace AgentLib
             var app = new UnityApplication();
             var sVersion = app.Version().Split(' ');
             var iVersion = 22900;
-            Int32.TryParse(sVersion[2], out iVersion);
+            if (sVersion.Length < 3 || !Int32.TryParse(sVersion[2], out iVersion))
+                iVersion = 22900;
             return iVersion;
         }
 

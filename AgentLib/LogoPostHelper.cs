@@ -1351,7 +1351,7 @@ namespace AgentLib
                         if (!UnityData.Post())
                         {
                             if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\Hata"))
-                                UnityData.ExportToXML("XXX",AppDomain.CurrentDomain.BaseDirectory + "/logs/Scraps_" + hurda.WebId + ".XML");
+                                UnityData.ExportToXML("XXX",AppDomain.CurrentDomain.BaseDirectory + "/Hata/Scraps_" + hurda.WebId + ".XML");
                             string errorMsg = string.Empty;
                             if (UnityData.ErrorCode != 0)
                             {
@@ -1459,7 +1459,7 @@ namespace AgentLib
                         if (!UnityData.Post())
                         {
                             if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\Hata"))
-                                UnityData.ExportToXML("XXX", AppDomain.CurrentDomain.BaseDirectory + "/logs/Spents_" + harcama.WebId + ".XML");
+                                UnityData.ExportToXML("XXX", AppDomain.CurrentDomain.BaseDirectory + "/Hata/Spents_" + harcama.WebId + ".XML");
                             string errorMsg = string.Empty;
                             if (UnityData.ErrorCode != 0)
                             {
@@ -1574,7 +1574,7 @@ namespace AgentLib
                         if (!UnityData.Post())
                         {
                             if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\Hata"))
-                                UnityData.ExportToXML("DEMAND_FICHES", AppDomain.CurrentDomain.BaseDirectory + "/logs/Demand_" + parca.WebId + ".XML");
+                                UnityData.ExportToXML("DEMAND_FICHES", AppDomain.CurrentDomain.BaseDirectory + "/Hata/Demand_" + parca.WebId + ".XML");
                             string errorMsg = string.Empty;
                             if (UnityData.ErrorCode != 0)
                             {
