@@ -62,13 +62,15 @@ namespace VelvaLix
             try
             {
                 string RegPath = "Software\\Microsoft\\VelvaLix\\";
-                RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+                using (RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
                 foreach (var valueName in localMachineKey.OpenSubKey(RegPath, true).GetValueNames())
                 {
-                    RegistryKey registryKey = localMachineKey.OpenSubKey(RegPath, true) ?? localMachineKey.CreateSubKey(RegPath);
-                    string TargetRegPath = RegPath.Replace("VelvaLix", "VelvaLix" + VelvaLix);
-                    RegistryKey targetRegistryKey = localMachineKey.OpenSubKey(TargetRegPath, true) ?? localMachineKey.CreateSubKey(TargetRegPath);
-                    targetRegistryKey.SetValue(valueName, registryKey?.GetValue(valueName));
+                    using (RegistryKey registryKey = localMachineKey.OpenSubKey(RegPath, true) ?? localMachineKey.CreateSubKey(RegPath))
+                    {
+                        string TargetRegPath = RegPath.Replace("VelvaLix", "VelvaLix" + VelvaLix);
+                        using (RegistryKey targetRegistryKey = localMachineKey.OpenSubKey(TargetRegPath, true) ?? localMachineKey.CreateSubKey(TargetRegPath))
+                            targetRegistryKey.SetValue(valueName, registryKey?.GetValue(valueName));
+                    }
                 }
             }
             catch (Exception ex)
